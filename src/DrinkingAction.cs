@@ -1,4 +1,3 @@
-using Altom.AltoCrossPlatformSDK;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

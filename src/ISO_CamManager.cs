@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Cinemachine;
 using UnityEngine.UI;
 
 public class ISO_CamManager : MonoBehaviour

@@ -81,7 +81,7 @@ public class ISO_Clothes : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
                 {
                     if (hit[i].collider.gameObject.tag == "character")
                     {
-                        hit[i].collider.gameObject.GetComponent<DragDrop>().WearClothes(this.gameObject);
+                        hit[i].collider.gameObject.GetComponent<ISO_Character>().WearClothes(this.gameObject);
                         Stub.LogEvent("Clothes_Drop", "Character_Name", hit[i].collider.gameObject.name, "Cloth_Name", this.gameObject.name);
                     }
                     else

@@ -133,13 +133,13 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
             {
                 isHeldFront = false;
                 this.transform.SetParent(null);
-                currchar.GetComponent<DragDrop>().isHoldF = false;
+                currchar.GetComponent<ISO_Character>().isHoldF = false;
             }
             if (isHeldBack)
             {
                 isHeldBack = false;
                 this.transform.SetParent(null);
-                currchar.GetComponent<DragDrop>().isHoldB = false;
+                currchar.GetComponent<ISO_Character>().isHoldB = false;
             }
             initcount = Time.frameCount;
             initpos = Input.mousePosition;
@@ -272,17 +272,17 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
                     if (hit2[i].gameObject.tag == "fronthold")
                     {
                         isfallok = false;
-                        if (hit2[i].GetComponent<HoldReadyOnEnter>().FReady)
+                        if (hit2[i].GetComponent<ISO_HoldReady>().FReady)
                         {
                             // A hand takes the item only if it is ready and has no child already,
                             // so it never holds two items.
                             if (hit2[i].transform.childCount == 0)
                             {
-                                // The hold zone's grandparent carries the character's DragDrop,
+                                // The hold zone's grandparent carries the character's ISO_Character,
                                 // which records what each hand holds.
-                                hit2[i].gameObject.transform.parent.transform.parent.GetComponent<DragDrop>().FrontHandObj = this.gameObject;
-                                hit2[i].gameObject.transform.parent.transform.parent.GetComponent<DragDrop>().isHoldF = true;
-                                hit2[i].gameObject.transform.parent.transform.parent.GetComponent<DragDrop>().isHoldReady = false;
+                                hit2[i].gameObject.transform.parent.transform.parent.GetComponent<ISO_Character>().FrontHandObj = this.gameObject;
+                                hit2[i].gameObject.transform.parent.transform.parent.GetComponent<ISO_Character>().isHoldF = true;
+                                hit2[i].gameObject.transform.parent.transform.parent.GetComponent<ISO_Character>().isHoldReady = false;
                                 currchar = hit2[i].gameObject.transform.parent.transform.parent.gameObject;
                                 IEnumerator a = LerpTime(this.gameObject, this.transform.position, hit2[i].transform.position);
                                 StartCoroutine(a);
@@ -300,14 +300,14 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
                     else if (hit2[i].gameObject.tag == "backhold")
                     {
                         isfallok = false;
-                        if (hit2[i].GetComponent<HoldReadyOnEnter>().BReady)
+                        if (hit2[i].GetComponent<ISO_HoldReady>().BReady)
                         {
                             if (hit2[i].transform.childCount == 0)
                             {
                                 
-                                hit2[i].gameObject.transform.parent.transform.parent.GetComponent<DragDrop>().BackHandObj = this.gameObject;
-                                hit2[i].gameObject.transform.parent.transform.parent.GetComponent<DragDrop>().isHoldB = true;
-                                hit2[i].gameObject.transform.parent.transform.parent.GetComponent<DragDrop>().isHoldReady = false;
+                                hit2[i].gameObject.transform.parent.transform.parent.GetComponent<ISO_Character>().BackHandObj = this.gameObject;
+                                hit2[i].gameObject.transform.parent.transform.parent.GetComponent<ISO_Character>().isHoldB = true;
+                                hit2[i].gameObject.transform.parent.transform.parent.GetComponent<ISO_Character>().isHoldReady = false;
                                 currchar = hit2[i].gameObject.transform.parent.transform.parent.gameObject;
                                 IEnumerator a = LerpTime(this.gameObject, this.transform.position, hit2[i].gameObject.transform.position);
                                 StartCoroutine(a);

@@ -128,13 +128,13 @@ public class ISO_Holdables : MonoBehaviour,IPointerDownHandler, IPointerUpHandle
             {
                 isHeldFront = false;
                 transform.SetParent(null);
-                currchar.GetComponent<DragDrop>().isHoldF = false;
+                currchar.GetComponent<ISO_Character>().isHoldF = false;
             }
             if (isHeldBack)
             {
                 isHeldBack = false;
                 transform.SetParent(null);
-                currchar.GetComponent<DragDrop>().isHoldB = false;
+                currchar.GetComponent<ISO_Character>().isHoldB = false;
             }
 
             initcount = Time.frameCount;
@@ -263,13 +263,13 @@ public class ISO_Holdables : MonoBehaviour,IPointerDownHandler, IPointerUpHandle
                     if (gameObject.tag == "furniture" || gameObject.tag == "drinking")
                     {
                         //if the front hold is ready
-                        if (hit2[i].GetComponent<HoldReadyOnEnter>().FReady && hit2[i].transform.childCount == 0)
+                        if (hit2[i].GetComponent<ISO_HoldReady>().FReady && hit2[i].transform.childCount == 0)
                         {
                             // Hand the item over only if the zone is ready and empty; the
-                            // character's DragDrop sits two parents above the hold zone.
-                            hit2[i].gameObject.transform.parent.parent.GetComponent<DragDrop>().FrontHandObj = this.gameObject;
-                            hit2[i].gameObject.transform.parent.parent.GetComponent<DragDrop>().isHoldF = true;
-                            hit2[i].gameObject.transform.parent.parent.GetComponent<DragDrop>().isHoldReady = false;
+                            // character's ISO_Character sits two parents above the hold zone.
+                            hit2[i].gameObject.transform.parent.parent.GetComponent<ISO_Character>().FrontHandObj = this.gameObject;
+                            hit2[i].gameObject.transform.parent.parent.GetComponent<ISO_Character>().isHoldF = true;
+                            hit2[i].gameObject.transform.parent.parent.GetComponent<ISO_Character>().isHoldReady = false;
                             currchar = hit2[i].gameObject.transform.parent.parent.gameObject;
                             IEnumerator coroutine = LerpTime(gameObject, transform.position, hit2[i].transform.position);
                             StartCoroutine(coroutine);
@@ -290,11 +290,11 @@ public class ISO_Holdables : MonoBehaviour,IPointerDownHandler, IPointerUpHandle
                     {
                         
 
-                        if (hit2[i].GetComponent<HoldReadyOnEnter>().BReady && hit2[i].transform.childCount == 0)
+                        if (hit2[i].GetComponent<ISO_HoldReady>().BReady && hit2[i].transform.childCount == 0)
                         {
-                            hit2[i].gameObject.transform.parent.parent.GetComponent<DragDrop>().BackHandObj = this.gameObject;
-                            hit2[i].gameObject.transform.parent.parent.GetComponent<DragDrop>().isHoldB = true;
-                            hit2[i].gameObject.transform.parent.parent.GetComponent<DragDrop>().isHoldReady = false;
+                            hit2[i].gameObject.transform.parent.parent.GetComponent<ISO_Character>().BackHandObj = this.gameObject;
+                            hit2[i].gameObject.transform.parent.parent.GetComponent<ISO_Character>().isHoldB = true;
+                            hit2[i].gameObject.transform.parent.parent.GetComponent<ISO_Character>().isHoldReady = false;
                             currchar = hit2[i].gameObject.transform.parent.parent.gameObject;
                             IEnumerator coroutine = LerpTime(gameObject, transform.position, hit2[i].gameObject.transform.position);
                             StartCoroutine(coroutine);

@@ -1,5 +1,4 @@
 using BrivaRex;
-using TapticPlugin;
 using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.SceneManagement;

@@ -35,7 +35,10 @@ namespace BrivaRex.UI
         
         public void showParentalDialog (int num1, int num2, Action<bool> handler)
         {
-            handler (true);
+            ParentalGate gate = UnityEngine.Object.Instantiate (PluginManager.Instance.parentalGatePrefab).GetComponent<ParentalGate> ();
+            gate.question = num1 + " x " + num2;
+            gate.answer = (num1 * num2).ToString ();
+            gate.handler = handler;
         }
         
         public void showConsentDialog (string serviceUrl, string privacyUrl, Action<string> handler = null)

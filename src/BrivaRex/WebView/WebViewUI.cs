@@ -65,6 +65,8 @@ namespace BrivaRex.WebView
 			rectTransform.offsetMax = new Vector2( 0, 0 );
 
 			webPanel.SetActive( false );
+			CreateButtonStrip();
+			CreateCloseButton();
 		}
 
 		void CreateButtonStrip()
