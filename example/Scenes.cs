@@ -94,8 +94,8 @@ public static class Scenes
 		var rate = panel.AddComponent<NewRateUsDialog>();
 		rate.stars = Enumerable.Range(1, 5).Select(i => Obj("Star" + i, dialog).With<Image>().With<Button>().GetComponent<Button>()).ToList();
 		GameObject ok = Button("OkButton", dialog, rate.RateNow);
-		Label("OkText", ok, "Ok");
-		Label("LaterText", Button("LaterButton", dialog, rate.Later), "Later");
+		Label("OkText", ok, "");
+		Label("LaterText", Button("LaterButton", dialog, rate.Later), "");
 		rate.rateUsDialog = dialog.transform;
 		rate.okButtonTransform = ok.transform;
 		rate.selectedStarImage = new Sprite("StarSelected", 1, 1);
@@ -144,17 +144,17 @@ public static class Scenes
 		Obj("Symbol 4", Seat("Bed", -5, -1.6f, 2, "SleepingPlace", "Left").With<issanew>(), 0, 0.3f).Art(2, 0.6f);
 
 		// The DragDrop character, with the clothes it wears and the Null pieces.
-		GameObject headNull = Movable<DragDropClothes>(Clothes("NullHat", -5.9f, -2.8f, "NullHead"));
+		GameObject headNull = Movable<DragDropClothes>(Clothes("NullHat", -5.9f, -2.5f, "NullHead"));
 		GameObject eyeNull = Movable<DragDropClothes>(Clothes("EyeNull", 0, 0, "NullEye")).Hidden();
 		GameObject maskNull = Movable<DragDropClothes>(Clothes("MaskNull", 0, 0, "NullMask")).Hidden();
-		GameObject boy = Character("Boy", -3, 0, "FrontHold", "BackHold", "Top", "Pant", "FrontArm", "BackArm");
+		GameObject boy = Character("Boy", -3, -1, "FrontHold", "BackHold", "Top", "Pant", "FrontArm", "BackArm");
 		GameObject[] pose = { boy.Part("Stand"), boy.Part("Sit"), boy.Part("Sleep") };
 		GameObject cap = pose[0].Part("HG");
 		cap.GetComponent<SpriteRenderer>().sprite = new Sprite("Cap", 0.8f, 0.3f);
 		cap.GetComponent<BoxCollider2D>().enabled = true;
 		cap.With<RemoveHeadGear>(r => { r.HeadNull = headNull; r.EyeNull = eyeNull; r.MaskNull = maskNull; });
-		Obj("EatAnim", Obj("Mouth", boy, 0, 0.6f, 0, "moutheat").Box(0.5f, 0.3f, true).With<DrinkingAction>()).Art(0.5f, 0.3f).Hidden();
-		GameObject marker = Obj("Marker", boy, 0, 1.4f).Art(0.3f, 0.3f);
+		Obj("EatAnim", Obj("Mouth", boy, 0, 1.5f, 0, "moutheat").Box(0.5f, 0.3f, true).With<DrinkingAction>()).Art(0.5f, 0.3f).Hidden();
+		GameObject marker = Obj("Marker", boy, 0, 2.3f).Art(0.3f, 0.3f);
 		boy.With<ZOrder>().With<DragDrop>(d =>
 		{
 			d.Stand = pose[0]; d.Sit = pose[1]; d.Sleep = pose[2];
@@ -180,12 +180,12 @@ public static class Scenes
 			{ h.FrontArmStand = arms[0]; h.FrontArmSit = arms[1]; h.BackArmStand = arms[2]; h.BackArmSit = arms[3]; h.Char = boy; }));
 
 		// The ISO character: parts found by child name, worn clothes as tagged children.
-		GameObject girl = Character("Girl", 3, 0, "FHP", "BHP", "H", "T", "P", "S", "FA", "BA");
+		GameObject girl = Character("Girl", 3, -1, "FHP", "BHP", "H", "T", "P", "S", "FA", "BA");
 		Obj("Detector", girl);
-		Obj("Z_Space", girl).Box(1, 0.4f).Hidden().layer = 9;
+		Obj("Z_Space", girl, 0, 0.2f).Box(1, 0.4f).Hidden().layer = 9;
 		Obj("FHH", girl).Art(0.8f, 0.2f).Hidden();
 		Obj("BHH", girl).Art(0.8f, 0.2f).Hidden();
-		Obj("EatAnim", Obj("Mouth", girl, 0, 0.6f, 0, "moutheat").Box(0.5f, 0.3f, true)).Art(0.5f, 0.3f).Hidden();
+		Obj("EatAnim", Obj("Mouth", girl, 0, 1.5f, 0, "moutheat").Box(0.5f, 0.3f, true)).Art(0.5f, 0.3f).Hidden();
 		foreach (var worn in new[] { new[] { "Dress", "shirts", "Top" }, new[] { "Skirt", "pants", "PStand" }, new[] { "Bow", "headg", "HeadStand" } })
 			Movable<ISO_Clothes>(Clothes(worn[0], 0, 0, worn[2])).Hidden().tag = worn[1];
 		foreach (string worn in new[] { "Dress", "Skirt", "Bow" }) FindAny(worn).transform.SetParent(girl.transform);
@@ -196,25 +196,25 @@ public static class Scenes
 			{ h.FrontArmStand = arms[0]; h.FrontArmSit = arms[1]; h.BackArmStand = arms[2]; h.BackArmSit = arms[3]; h.Char = girl; }));
 
 		// Clothes to put on.
-		Movable<DragDropClothes>(Clothes("RedShirt", -7.5f, -2.8f, "Top", "TopSleep", "FrontArm", "BackArm"));
-		Movable<DragDropClothes>(Clothes("Glasses", -6.7f, -2.8f, "EyeStand", "EyeSleep"));
-		Movable<ISO_Clothes>(Clothes("Crown", -5.1f, -2.8f, "HeadStand", "HeadSleep"));
+		Movable<DragDropClothes>(Clothes("RedShirt", -7.5f, -2.5f, "Top", "TopSleep", "FrontArm", "BackArm"));
+		Movable<DragDropClothes>(Clothes("Glasses", -6.7f, -2.5f, "EyeStand", "EyeSleep"));
+		Movable<ISO_Clothes>(Clothes("Crown", -5.1f, -2.5f, "HeadStand", "HeadSleep"));
 
 		// Food: a spawner of each kind, the bin, the dispenser, and items to hold.
-		Spawner("FruitPlate", 2.5f, -4.2f, global::Spawner.Orientation.PopOut, Movable<DragDropFood>(Obj("Apple", null, 0, 0, 0, "Food").Art(0.5f, 0.5f)));
-		Spawner("CookieJar", 5, -4.2f, global::Spawner.Orientation.FallDownRandom, Movable<DragDropFood>(Obj("Cookie", null, 0, 0, 0, "Food").Art(0.5f, 0.5f)));
-		Spawner("SoupPot", 7.5f, -4.2f, global::Spawner.Orientation.FallDownStraight, Movable<ISO_Food>(Obj("Soup", null, 0, 0, 0, "Food").Art(0.5f, 0.5f)));
+		Spawner("FruitPlate", 2.5f, -3.4f, global::Spawner.Orientation.PopOut, Movable<DragDropFood>(Obj("Apple", null, 0, 0, 0, "Food").Art(0.5f, 0.5f)));
+		Spawner("CookieJar", 5, -3.4f, global::Spawner.Orientation.FallDownRandom, Movable<DragDropFood>(Obj("Cookie", null, 0, 0, 0, "Food").Art(0.5f, 0.5f)));
+		Spawner("SoupPot", 7.5f, -3.4f, global::Spawner.Orientation.FallDownStraight, Movable<ISO_Food>(Obj("Soup", null, 0, 0, 0, "Food").Art(0.5f, 0.5f)));
 		Obj("TrashAnim", Obj("Dustbin", null, 0.8f, -1.6f, 0, "dustbin").Art(0.8f, 1).Box(0.8f, 1).With<TrashTime>()).Art(0.8f, 1).Hidden();
 		GameObject dispenser = Obj("Dispenser", null, 2, -1.6f, 0, "dispenser").Art(0.8f, 1.2f).Box(0.8f, 1.2f);
 		dispenser.With<DispenseFluid>(d => d.PlaceInside = Obj("PlaceInside", dispenser, 0, -0.3f));
-		Movable<DragDropFood>(States(Obj("Cup", null, -3.5f, -2.8f, 0, "Food").Art(0.5f, 0.5f), "Empty", "Filled")).GetComponent<DragDropFood>().canEat = false;
-		GameObject juice = Movable<DragDropFood>(States(Obj("Juice", null, -2.7f, -2.8f, 0, "drinking").Art(0.5f, 0.5f), "Filled", "Drinkanim", "Empty"));
+		Movable<DragDropFood>(States(Obj("Cup", null, -3.5f, -2.5f, 0, "Food").Art(0.5f, 0.5f), "Empty", "Filled")).GetComponent<DragDropFood>().canEat = false;
+		GameObject juice = Movable<DragDropFood>(States(Obj("Juice", null, -2.7f, -2.5f, 0, "drinking").Art(0.5f, 0.5f), "Filled", "Drinkanim", "Empty"));
 		juice.GetComponent<DragDropFood>().canEat = false;
 		juice.GetComponent<DragDropFood>().trashtime = false;
-		Movable<DragDropItemsNonHold>(Obj("Teddy", null, -1.9f, -2.8f, 0, "furniture").Art(0.5f, 0.5f));
-		Movable<DragDropItemsNonHold>(Obj("Ball", null, -1.1f, -2.8f).Art(0.5f, 0.5f));
-		Movable<ISO_Holdables>(Obj("Bottle", null, -0.3f, -2.8f, 0, "drinking").Art(0.5f, 0.5f));
-		Movable<ISO_Holdables>(Obj("Book", null, 0.5f, -2.8f, 0, "furniture").Art(0.5f, 0.5f));
+		Movable<DragDropItemsNonHold>(Obj("Teddy", null, -1.9f, -2.5f, 0, "furniture").Art(0.5f, 0.5f));
+		Movable<DragDropItemsNonHold>(Obj("Ball", null, -1.1f, -2.5f).Art(0.5f, 0.5f));
+		Movable<ISO_Holdables>(Obj("Bottle", null, -0.3f, -2.5f, 0, "drinking").Art(0.5f, 0.5f));
+		Movable<ISO_Holdables>(Obj("Book", null, 0.5f, -2.5f, 0, "furniture").Art(0.5f, 0.5f));
 
 		// Things to tap.
 		GameObject glow = Obj("Glow", null, -6.5f, 3.3f).Art(1, 0.5f).Hidden();
@@ -264,25 +264,26 @@ public static class Scenes
 		return seat;
 	}
 
-	/// <summary>A character with its Stand, Sit and Sleep poses; each holds the named parts and
+	/// <summary>A character, its pivot at its feet, with its Stand, Sit and Sleep poses; each holds the named parts and
 	/// headgear, glasses and mask slots; Stand and Sit hold the two hand zones.</summary>
 	static GameObject Character(string name, float x, float y, string front, string back, params string[] parts)
 	{
 		GameObject c = Obj(name, null, x, y, 0, "character").Art(1, 2).Box(1, 2).With<AudioSource>();
+		c.GetComponent<BoxCollider2D>().offset = new Vector2(0, 1);
 		foreach (string poseName in new[] { "Stand", "Sit", "Sleep" })
 		{
 			GameObject pose = Obj(poseName, c);
-			foreach (string part in parts) Obj(part, pose).Art(0.8f, 0.8f);
+			foreach (string part in parts) Obj(part, pose, 0, 1).Art(0.8f, 0.8f);
 			foreach (string slot in new[] { "HG", "MG", "EG" })
 			{
-				Obj(slot, pose, 0, 0.9f, -0.1f).With<SpriteRenderer>().Box(0.8f, 0.3f);
+				Obj(slot, pose, 0, 1.8f, -0.1f).With<SpriteRenderer>().Box(0.8f, 0.3f);
 				pose.Part(slot).GetComponent<BoxCollider2D>().enabled = false;
 			}
 			if (poseName == "Sleep") pose.Hidden();
 			else
 			{
-				Obj(front, pose, 0.7f, 0, 0, "fronthold").Box(0.6f, 0.6f, true);
-				Obj(back, pose, -0.7f, 0, 0, "backhold").Box(0.6f, 0.6f, true);
+				Obj(front, pose, 0.7f, 0.9f, 0, "fronthold").Box(0.6f, 0.6f, true);
+				Obj(back, pose, -0.7f, 0.9f, 0, "backhold").Box(0.6f, 0.6f, true);
 				if (poseName == "Sit") pose.Hidden();
 			}
 		}

@@ -30,5 +30,40 @@ static class Play
 
 	public static GameObject Find(string name) { return Program.Find(name); }
 
+	/// <summary>The child of that name under the named object.</summary>
+	public static GameObject Child(string parent, string name)
+	{
+		foreach (Transform t in Find(parent).GetComponentsInChildren<Transform>())
+			if (t.name == name) return t.gameObject;
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>(true))
+			if (t.name == name && t.parent && t.parent.name == parent) return t.gameObject;
+		return null;
+	}
+
+	public static Vector3 World(string name) { return Find(name).transform.position; }
+
+	/// <summary>
+	/// Presses the object grabUp units above its pivot and drags so that its pivot settles on
+	/// target, allowing for the lift above the finger; released before the camera's edge scroll.
+	/// </summary>
+	public static void Drag(string name, Vector2 target, float grabUp = 0, float lift = 120)
+	{
+		Camera cam = Camera.main;
+		Vector3 pivot = cam.WorldToScreenPoint(World(name));
+		Vector3 press = cam.WorldToScreenPoint(World(name) + new Vector3(0, grabUp, 0));
+		Vector3 pointer = cam.WorldToScreenPoint(target) - (pivot - press) - new Vector3(0, lift, 0);
+		EngineHost.Press(press.x, press.y);
+		EngineHost.Move(pointer.x, pointer.y);
+		EngineHost.Run(0.25f);
+		EngineHost.Release();
+	}
+
+	public static void Tap(string name)
+	{
+		Vector3 p = OnScreen(name);
+		EngineHost.Press(p.x, p.y);
+		EngineHost.Release();
+	}
+
 	public static Vector3 OnScreen(string name) { return Camera.main.WorldToScreenPoint(Find(name).transform.position); }
 }
