@@ -265,7 +265,7 @@ public static class Scenes
 	}
 
 	/// <summary>A character, its pivot at its feet, with its Stand, Sit and Sleep poses; each holds the named parts and
-	/// headgear, glasses and mask slots; Stand and Sit hold the two hand zones.</summary>
+	/// headgear, glasses and mask slots; Stand and Sit hold the two hand zones, in front of the body.</summary>
 	static GameObject Character(string name, float x, float y, string front, string back, params string[] parts)
 	{
 		GameObject c = Obj(name, null, x, y, 0, "character").Art(1, 2).Box(1, 2).With<AudioSource>();
@@ -282,8 +282,8 @@ public static class Scenes
 			if (poseName == "Sleep") pose.Hidden();
 			else
 			{
-				Obj(front, pose, 0.7f, 0.9f, 0, "fronthold").Box(0.6f, 0.6f, true);
-				Obj(back, pose, -0.7f, 0.9f, 0, "backhold").Box(0.6f, 0.6f, true);
+				Obj(front, pose, 0.7f, 0.9f, -1, "fronthold").Box(0.6f, 0.6f, true);
+				Obj(back, pose, -0.7f, 0.9f, -1, "backhold").Box(0.6f, 0.6f, true);
 				if (poseName == "Sit") pose.Hidden();
 			}
 		}

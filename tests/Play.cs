@@ -58,9 +58,11 @@ static class Play
 		EngineHost.Release();
 	}
 
-	public static void Tap(string name)
+	public static void Tap(string name) { Tap(World(name)); }
+
+	public static void Tap(Vector2 world)
 	{
-		Vector3 p = OnScreen(name);
+		Vector3 p = Camera.main.WorldToScreenPoint(world);
 		EngineHost.Press(p.x, p.y);
 		EngineHost.Release();
 	}
