@@ -201,20 +201,20 @@ public static class Scenes
 		Movable<ISO_Clothes>(Clothes("Crown", -5.1f, -2.5f, "HeadStand", "HeadSleep"));
 
 		// Food: a spawner of each kind, the bin, the dispenser, and items to hold.
-		Spawner("FruitPlate", 2.5f, -3.4f, global::Spawner.Orientation.PopOut, Movable<DragDropFood>(Obj("Apple", null, 0, 0, 0, "Food").Art(0.5f, 0.5f)));
-		Spawner("CookieJar", 5, -3.4f, global::Spawner.Orientation.FallDownRandom, Movable<DragDropFood>(Obj("Cookie", null, 0, 0, 0, "Food").Art(0.5f, 0.5f)));
-		Spawner("SoupPot", 7.5f, -3.4f, global::Spawner.Orientation.FallDownStraight, Movable<ISO_Food>(Obj("Soup", null, 0, 0, 0, "Food").Art(0.5f, 0.5f)));
+		Spawner("FruitPlate", 3.5f, -3.4f, global::Spawner.Orientation.PopOut, Movable<DragDropFood>(Obj("Apple", null, 0, 0, 0, "Food").Art(0.5f, 0.5f)));
+		Spawner("CookieJar", 5.7f, -3.4f, global::Spawner.Orientation.FallDownRandom, Movable<DragDropFood>(Obj("Cookie", null, 0, 0, 0, "Food").Art(0.5f, 0.5f)));
+		Spawner("SoupPot", 7.7f, -3.4f, global::Spawner.Orientation.FallDownStraight, Movable<ISO_Food>(Obj("Soup", null, 0, 0, 0, "Food").Art(0.5f, 0.5f)));
 		Obj("TrashAnim", Obj("Dustbin", null, 0.8f, -1.6f, 0, "dustbin").Art(0.8f, 1).Box(0.8f, 1).With<TrashTime>()).Art(0.8f, 1).Hidden();
 		GameObject dispenser = Obj("Dispenser", null, 2, -1.6f, 0, "dispenser").Art(0.8f, 1.2f).Box(0.8f, 1.2f);
 		dispenser.With<DispenseFluid>(d => d.PlaceInside = Obj("PlaceInside", dispenser, 0, -0.3f));
-		Movable<DragDropFood>(States(Obj("Cup", null, -3.5f, -2.5f, 0, "Food").Art(0.5f, 0.5f), "Empty", "Filled")).GetComponent<DragDropFood>().canEat = false;
-		GameObject juice = Movable<DragDropFood>(States(Obj("Juice", null, -2.7f, -2.5f, 0, "drinking").Art(0.5f, 0.5f), "Filled", "Drinkanim", "Empty"));
+		Movable<DragDropFood>(States(Obj("Cup", null, -1.6f, -2.5f, 0, "Food").Art(0.5f, 0.5f), "Empty", "Filled")).GetComponent<DragDropFood>().canEat = false;
+		GameObject juice = Movable<DragDropFood>(States(Obj("Juice", null, -0.9f, -2.5f, 0, "drinking").Art(0.5f, 0.5f), "Filled", "Drinkanim", "Empty"));
 		juice.GetComponent<DragDropFood>().canEat = false;
 		juice.GetComponent<DragDropFood>().trashtime = false;
-		Movable<DragDropItemsNonHold>(Obj("Teddy", null, -1.9f, -2.5f, 0, "furniture").Art(0.5f, 0.5f));
-		Movable<DragDropItemsNonHold>(Obj("Ball", null, -1.1f, -2.5f).Art(0.5f, 0.5f));
-		Movable<ISO_Holdables>(Obj("Bottle", null, -0.3f, -2.5f, 0, "drinking").Art(0.5f, 0.5f));
-		Movable<ISO_Holdables>(Obj("Book", null, 0.5f, -2.5f, 0, "furniture").Art(0.5f, 0.5f));
+		Movable<DragDropItemsNonHold>(Obj("Teddy", null, -0.2f, -2.5f, 0, "furniture").Art(0.5f, 0.5f));
+		Movable<DragDropItemsNonHold>(Obj("Ball", null, 0.5f, -2.5f).Art(0.5f, 0.5f));
+		Movable<ISO_Holdables>(Obj("Bottle", null, 1.2f, -2.5f, 0, "drinking").Art(0.5f, 0.5f));
+		Movable<ISO_Holdables>(Obj("Book", null, 1.9f, -2.5f, 0, "furniture").Art(0.5f, 0.5f));
 
 		// Things to tap.
 		GameObject glow = Obj("Glow", null, -6.5f, 3.3f).Art(1, 0.5f).Hidden();

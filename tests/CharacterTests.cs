@@ -100,8 +100,8 @@ public class CharacterTests
 		Assert.Equal(-1.6f - 0.4f - 5 - 1, Play.World("Bed").z, 3);
 		Assert.Equal(-1.6f - 0.4f - 2.8f - 0.6f, Play.World("Stool").z, 3);
 		float before = Play.World("Ball").z;
-		Play.Drag("Ball", new Vector2(-1.1f, -4));
-		Assert.Equal(-4 - 0.25f - 1.1f - 0.25f, Play.World("Ball").z, 1);
+		Play.Drag("Ball", new Vector2(0.5f, -4));
+		Assert.Equal(-4 - 0.25f + 0.5f - 0.25f, Play.World("Ball").z, 1);
 		Assert.True(Play.World("Ball").z < before);
 	}
 }

@@ -64,7 +64,7 @@ public class ClothesTests
 
 public class FoodTests
 {
-	static readonly Vector2 CookieJar = new Vector2(5, -3.1f);
+	static readonly Vector2 CookieJar = new Vector2(5.7f, -3.1f);
 
 	static int Count(string name)
 	{
@@ -147,7 +147,7 @@ public class FoodTests
 	{
 		Play.MainGame();
 		ISO_Character girl = Play.Find("Girl").GetComponent<ISO_Character>();
-		Play.Tap(new Vector2(7.5f, -3.1f));
+		Play.Tap(new Vector2(7.7f, -3.1f));
 		EngineHost.Run(0.5f);
 		Play.Drag("Soup(Clone)", Play.World("FHP"));
 		Assert.True(girl.isHoldF);
@@ -163,5 +163,95 @@ public class FoodTests
 		Play.Drag("Cup", new Vector2(-3.5f, 1.6f));
 		EngineHost.Run(1);
 		Assert.InRange(Play.World("Cup").y, 0.9f, 1.3f);
+	}
+}
+
+public class HoldTests
+{
+	[Fact]
+	public void AnItemOverTheHandRaisesTheArmAndFurnitureDroppedThereIsHeld()
+	{
+		Play.MainGame();
+		DragDrop boy = Play.Find("Boy").GetComponent<DragDrop>();
+		SpriteRenderer arm = boy.Stand_FrontArm.GetComponent<SpriteRenderer>();
+		Play.Hold("Teddy", Play.World("FrontHold"));
+		Assert.Same(boy.ArmFrontHold, arm.sprite);
+		EngineHost.Move(640, 200);
+		EngineHost.Run(0.2f);
+		Assert.Same(boy.ArmFront, arm.sprite);
+		EngineHost.Release();
+
+		Play.Drag("Teddy", Play.World("FrontHold"));
+		Assert.True(boy.isHoldF);
+		Assert.Same(boy.ArmFrontHold, arm.sprite);
+		Assert.Equal("FrontHold", Play.Find("Teddy").transform.parent.name);
+	}
+
+	[Fact]
+	public void OtherItemsStayWhereDropped()
+	{
+		Play.MainGame();
+		Play.Drag("Ball", Play.World("FrontHold"));
+		EngineHost.Run(0.5f);
+		Assert.False(Play.Find("Boy").GetComponent<DragDrop>().isHoldF);
+		Assert.Null(Play.Find("Ball").transform.parent);
+		Assert.Equal(Play.World("FrontHold").x, Play.World("Ball").x, 1);
+	}
+
+	[Fact]
+	public void IsoHoldablesGoIntoTheIsoCharactersRaisedHand()
+	{
+		Play.MainGame();
+		ISO_Character girl = Play.Find("Girl").GetComponent<ISO_Character>();
+		Play.Hold("Bottle", Play.World("BHP"));
+		Assert.Same(girl.ArmBackHold, girl.Stand_BackArm.GetComponent<SpriteRenderer>().sprite);
+		EngineHost.Release();
+		Assert.True(girl.isHoldB);
+		Assert.Equal(Play.Find("Bottle"), girl.BackHandObj);
+		Play.Drag("Bottle", new Vector2(4, -3));
+		Assert.False(girl.isHoldB);
+		Assert.Null(Play.Find("Bottle").transform.parent);
+	}
+
+	[Fact]
+	public void ItemsDroppedOnTheWallFall()
+	{
+		Play.MainGame();
+		Play.Drag("Book", new Vector2(0.5f, 1.6f));
+		EngineHost.Run(1);
+		Assert.InRange(Play.World("Book").y, 0.9f, 1.3f);
+	}
+}
+
+public class DrinkTests
+{
+	[Fact]
+	public void ADrinkHeldOnTheMouthIsDrunkEmpty()
+	{
+		Play.MainGame();
+		Play.Hold("Juice", Play.World("Mouth"));
+		Assert.True(Play.Child("Juice", "Drinkanim").activeSelf);
+		Assert.False(Play.Child("Juice", "Filled").activeSelf);
+		EngineHost.Run(2.5f);
+		Assert.True(Play.Child("Juice", "Empty").activeSelf);
+		Assert.False(Play.Child("Juice", "Drinkanim").activeSelf);
+	}
+
+	[Fact]
+	public void PulledAwayOrLetGoEarlierTheDrinkIsFilledAgain()
+	{
+		Play.MainGame();
+		Play.Hold("Juice", Play.World("Mouth"));
+		EngineHost.Move(700, 200);
+		EngineHost.Run(3);
+		Assert.True(Play.Child("Juice", "Filled").activeSelf);
+		Assert.False(Play.Child("Juice", "Empty").activeSelf);
+		EngineHost.Release();
+
+		Play.Hold("Juice", Play.World("Mouth"));
+		EngineHost.Release();
+		EngineHost.Run(3);
+		Assert.True(Play.Child("Juice", "Filled").activeSelf);
+		Assert.False(Play.Child("Juice", "Empty").activeSelf);
 	}
 }

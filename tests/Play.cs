@@ -48,6 +48,13 @@ static class Play
 	/// </summary>
 	public static void Drag(string name, Vector2 target, float grabUp = 0, float lift = 120)
 	{
+		Hold(name, target, grabUp, lift);
+		EngineHost.Release();
+	}
+
+	/// <summary>Drag without the release.</summary>
+	public static void Hold(string name, Vector2 target, float grabUp = 0, float lift = 120)
+	{
 		Camera cam = Camera.main;
 		Vector3 pivot = cam.WorldToScreenPoint(World(name));
 		Vector3 press = cam.WorldToScreenPoint(World(name) + new Vector3(0, grabUp, 0));
@@ -55,7 +62,6 @@ static class Play
 		EngineHost.Press(press.x, press.y);
 		EngineHost.Move(pointer.x, pointer.y);
 		EngineHost.Run(0.25f);
-		EngineHost.Release();
 	}
 
 	public static void Tap(string name) { Tap(World(name)); }

@@ -101,7 +101,7 @@ namespace UnityEngine
 			return hits.OrderBy(h => h.Key).Select(h => new RaycastHit2D { collider = h.Value }).ToArray();
 		}
 
-		/// <summary>Enter, Stay and Exit for each overlapping pair of which one at least is a trigger.</summary>
+		/// <summary>Exit for the pairs that parted, then Enter or Stay for each overlapping pair of which one at least is a trigger.</summary>
 		internal static void UpdateTriggers()
 		{
 			List<Collider2D> all = Colliders();
@@ -117,12 +117,13 @@ namespace UnityEngine
 					if (Math.Abs(gap.x) <= reach.x && Math.Abs(gap.y) <= reach.y && Geometry.Overlap(points[i], points[j]))
 						now[Math.Min(a.id, b.id) * 1000000L + Math.Max(a.id, b.id)] = new[] { a, b };
 				}
-			foreach (var pair in now)
-				Notify(pair.Value, contacts.ContainsKey(pair.Key) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
-			foreach (var pair in contacts)
+			var before = contacts;
+			contacts = now;
+			foreach (var pair in before)
 				if (!now.ContainsKey(pair.Key) && !pair.Value[0].destroyed && !pair.Value[1].destroyed)
 					Notify(pair.Value, "OnTriggerExit2D");
-			contacts = now;
+			foreach (var pair in now)
+				Notify(pair.Value, before.ContainsKey(pair.Key) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
 		}
 
 		static void Notify(Collider2D[] pair, string message)
