@@ -51,7 +51,11 @@ public static class Program
 				case "list":
 					foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>(false)) Console.WriteLine("  " + t.name + " " + OnScreen(t));
 					break;
-				case "show": Show(Find(words[1]).transform, "  "); break;
+				case "show":
+					GameObject go = Find(words[1]);
+					if (go) Show(go.transform, "  ");
+					else Console.WriteLine("  no object " + words[1]);
+					break;
 				case "scene": Console.WriteLine("  " + SceneManager.GetActiveScene().name); break;
 				case "pref": Console.WriteLine("  " + words[1] + " = " + (PlayerPrefs.HasKey(words[1]) ? PlayerPrefs.GetString(words[1]) : "(not set)")); break;
 				default: Console.WriteLine(Help); break;
@@ -65,7 +69,7 @@ public static class Program
 
 	public static GameObject Find(string name)
 	{
-		return UnityEngine.Object.FindObjectsOfType<Transform>(true).First(t => t.name == name).gameObject;
+		return UnityEngine.Object.FindObjectsOfType<Transform>(true).FirstOrDefault(t => t.name == name)?.gameObject;
 	}
 
 	/// <summary>The event system's click: the button's onClick runs, then one frame.</summary>
