@@ -86,11 +86,19 @@ public class TapTests
 
 public class CameraTests
 {
-	[Fact]
-	public void OneFingerPansWithinBoundsAndTwoZoomWithinThreeToSeven()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void OneFingerPansWithinBoundsAndTwoZoomWithinThreeToSeven(bool iso)
 	{
 		Play.MainGame();
 		Transform cam = Camera.main.transform;
+		if (iso)
+		{
+			cam.GetComponent<CamManager>().enabled = false;
+			cam.gameObject.AddComponent<ISO_CamManager>();
+			EngineHost.Step();
+		}
 		EngineHost.Press(640, 600);
 		EngineHost.Move(540, 650);
 		Assert.Equal(2, cam.position.x, 3);

@@ -25,7 +25,7 @@ namespace UnityEngine
 
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-		public override bool Equals(object other) { return other is Object o ? this == o : other == null && IsNull(this); }
+		public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && IsNull(this)); }
 
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
