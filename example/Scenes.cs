@@ -176,7 +176,7 @@ public static class Scenes
 			d.walls = walls; d.floors = floors; d.maincam = cam; d.marker = marker;
 			d.charpickup = new AudioClip("PickUp"); d.chardropdown = new AudioClip("DropDown"); d.clothchange = new AudioClip("ClothChange");
 		});
-		HandZones(boy, pose, "FrontHold", "BackHold", "FrontArm", "BackArm", (z, arms) => z.With<HoldReadyOnEnter>(h =>
+		HandZones(pose, "FrontHold", "BackHold", "FrontArm", "BackArm", (z, arms) => z.With<HoldReadyOnEnter>(h =>
 			{ h.FrontArmStand = arms[0]; h.FrontArmSit = arms[1]; h.BackArmStand = arms[2]; h.BackArmSit = arms[3]; h.Char = boy; }));
 
 		// The ISO character: parts found by child name, worn clothes as tagged children.
@@ -187,12 +187,15 @@ public static class Scenes
 		Obj("BHH", girl).Art(0.8f, 0.2f).Hidden();
 		Obj("EatAnim", Obj("Mouth", girl, 0, 1.5f, 0, "moutheat").Box(0.5f, 0.3f, true)).Art(0.5f, 0.3f).Hidden();
 		foreach (var worn in new[] { new[] { "Dress", "shirts", "Top" }, new[] { "Skirt", "pants", "PStand" }, new[] { "Bow", "headg", "HeadStand" } })
-			Movable<ISO_Clothes>(Clothes(worn[0], 0, 0, worn[2])).Hidden().tag = worn[1];
-		foreach (string worn in new[] { "Dress", "Skirt", "Bow" }) FindAny(worn).transform.SetParent(girl.transform);
+		{
+			GameObject piece = Movable<ISO_Clothes>(Clothes(worn[0], 3, -1, worn[2])).Hidden();
+			piece.tag = worn[1];
+			piece.transform.SetParent(girl.transform);
+		}
 		girl.With<SetTheOrder>().With<ISO_Character>(c =>
 			{ c.charpickup = new AudioClip("PickUp"); c.chardropdown = new AudioClip("DropDown"); c.clothchange = new AudioClip("ClothChange"); });
 		GameObject[] girlPose = { girl.Part("Stand"), girl.Part("Sit"), girl.Part("Sleep") };
-		HandZones(girl, girlPose, "FHP", "BHP", "FA", "BA", (z, arms) => z.With<ISO_HoldReady>(h =>
+		HandZones(girlPose, "FHP", "BHP", "FA", "BA", (z, arms) => z.With<ISO_HoldReady>(h =>
 			{ h.FrontArmStand = arms[0]; h.FrontArmSit = arms[1]; h.BackArmStand = arms[2]; h.BackArmSit = arms[3]; h.Char = girl; }));
 
 		// Clothes to put on.
@@ -249,11 +252,6 @@ public static class Scenes
 		gm.loader = Obj("Loader", canvas).Hidden();
 	}
 
-	static GameObject FindAny(string name)
-	{
-		return UnityEngine.Object.FindObjectsOfType<Transform>(true).First(t => t.name == name).gameObject;
-	}
-
 	/// <summary>A seat or bed: its marker children say what it is and where the character goes.</summary>
 	static GameObject Seat(string name, float x, float y, float width, string type, string direction)
 	{
@@ -290,7 +288,7 @@ public static class Scenes
 		return c;
 	}
 
-	static void HandZones(GameObject c, GameObject[] pose, string front, string back, string frontArm, string backArm, Action<GameObject, GameObject[]> add)
+	static void HandZones(GameObject[] pose, string front, string back, string frontArm, string backArm, Action<GameObject, GameObject[]> add)
 	{
 		GameObject[] arms = { pose[0].Part(frontArm), pose[1].Part(frontArm), pose[0].Part(backArm), pose[1].Part(backArm) };
 		for (int p = 0; p < 2; p++)

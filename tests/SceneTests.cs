@@ -22,6 +22,20 @@ public class SceneTests
 	}
 }
 
+public class MoreAppsTests
+{
+	[Fact]
+	public void EachCanvasShowsTheMoreAppsThumbnailForItsScene()
+	{
+		Play.Start();
+		Assert.Equal("Canvas", Play.Find("MoreAppsThumb_0").transform.parent.name);
+		Assert.NotNull(Play.Find("MoreAppsThumb_0").GetComponent<UnityEngine.UI.Image>().sprite);
+		Program.Click("PlayButton");
+		EngineHost.Step();
+		Assert.Equal("Canvas", Play.Find("MoreAppsThumb_1").transform.parent.name);
+	}
+}
+
 public class UnlockTests
 {
 	[Fact]

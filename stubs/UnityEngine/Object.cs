@@ -29,8 +29,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
-		public override string ToString() { return name; }
-
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
@@ -88,8 +86,6 @@ namespace UnityEngine
 			Attach(transformComponent);
 			EngineHost.objects.Add(this);
 		}
-
-		public GameObject() : this("New Game Object") { }
 
 		internal void Attach(Component c)
 		{
