@@ -44,6 +44,7 @@ public class RateUsTests
 		string data = Application.persistentDataPath;
 		Program.Click("RateButton");
 		Assert.Empty(EngineHost.openedUrls);
+		Assert.DoesNotContain(EngineHost.log, line => line.Contains("Exception"));
 		PlayUntilPrompt();
 		Program.Click("Star1");
 		Program.Click("OkButton");
