@@ -22,6 +22,7 @@ public static class Program
 		Scenes.Register();
 		SceneManager.LoadScene("HomeScreen");
 		EngineHost.Step();
+		EngineHost.Step();
 		Console.WriteLine(Help);
 		string line;
 		while ((line = Console.ReadLine()) != null)
@@ -72,13 +73,12 @@ public static class Program
 		return UnityEngine.Object.FindObjectsOfType<Transform>(true).FirstOrDefault(t => t.name == name)?.gameObject;
 	}
 
-	/// <summary>The event system's click: the button's onClick runs, then one frame.</summary>
+	/// <summary>The event system's click: one frame, in which the button's onClick runs.</summary>
 	public static void Click(string name)
 	{
 		Button button = UnityEngine.Object.FindObjectsOfType<Button>(false).FirstOrDefault(b => b.name == name);
 		if (button == null || !button.enabled) Console.WriteLine("  no clickable button " + name);
-		else button.onClick.Invoke();
-		EngineHost.Step();
+		EngineHost.Click(button);
 	}
 
 	static string OnScreen(Transform t)
