@@ -31,18 +31,19 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
-			GameObject copy = Cloner.Clone(source);
-			EngineHost.AwakeTree(copy);
-			if (original is GameObject) return (T)(Object)copy;
-			return (T)(Object)copy.GetComponent(original.GetType());
+			return Instantiate(original, null);
 		}
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
+			return Instantiate(original, (Vector3?)position);
+		}
+
+		static T Instantiate<T>(T original, Vector3? position) where T : Object
+		{
 			GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
 			GameObject copy = Cloner.Clone(source);
-			copy.transform.position = position;
+			if (position.HasValue) copy.transform.position = position.Value;
 			EngineHost.AwakeTree(copy);
 			if (original is GameObject) return (T)(Object)copy;
 			return (T)(Object)copy.GetComponent(original.GetType());
