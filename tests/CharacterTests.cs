@@ -91,6 +91,8 @@ public class CharacterTests
 		Assert.True(girl.Sit.activeSelf);
 		Assert.True(girl.Sit.transform.localScale.x > 0);
 		Assert.True(Play.Child("Couch", "Occupied").activeSelf);
+		Play.Drag("Girl", new Vector2(2, -2), 1);
+		Assert.Equal(-2, Play.World("Girl").z, 1);
 	}
 
 	[Fact]

@@ -149,6 +149,7 @@ public class FoodTests
 		ISO_Character girl = Play.Find("Girl").GetComponent<ISO_Character>();
 		Play.Tap(new Vector2(7.7f, -3.1f));
 		EngineHost.Run(0.5f);
+		Assert.DoesNotContain(EngineHost.log, line => line.Contains("Exception"));
 		Play.Drag("Soup(Clone)", Play.World("FHP"));
 		Assert.True(girl.isHoldF);
 		Assert.Equal(Play.Find("Soup(Clone)"), girl.FrontHandObj);
@@ -163,6 +164,15 @@ public class FoodTests
 		Play.Drag("Cup", new Vector2(-3.5f, 1.6f));
 		EngineHost.Run(1);
 		Assert.InRange(Play.World("Cup").y, 0.9f, 1.3f);
+		for (int i = 0; i < 2; i++)
+		{
+			Play.Tap(CookieJar);
+			EngineHost.Run(1);
+		}
+		GameObject cookie = Play.Find("Cookie(Clone)");
+		Play.Drag("Cookie(Clone)", new Vector2(3.5f, 1.6f));
+		EngineHost.Run(1);
+		Assert.InRange(cookie.transform.position.y, 0.6f, 1.3f);
 	}
 }
 

@@ -10,7 +10,7 @@ namespace UnityEngine
 	/// <summary>
 	/// Copies a whole hierarchy with its components' field values. References that point inside
 	/// the copied hierarchy point at the copy; all others stay. Scripts get their serialized
-	/// (public) fields copied, engine components all of theirs.
+	/// (public) fields copied, engine types all of theirs.
 	/// </summary>
 	static class Cloner
 	{
@@ -60,13 +60,14 @@ namespace UnityEngine
 
 		static void CopyFields(Component from, Component to, Dictionary<object, object> map)
 		{
-			bool engineType = from.GetType().Assembly == typeof(Cloner).Assembly;
 			for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
 			{
 				if (t == typeof(MonoBehaviour)) continue;
+				bool engineType = t.Assembly == typeof(Cloner).Assembly;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.Name == "parentTransform" || f.Name == "children") continue;
+					// A read-only field, such as a collider's id, belongs to the new component.
+					if (f.Name == "parentTransform" || f.Name == "children" || f.IsInitOnly) continue;
 					bool serialized = f.IsPublic && (f.Attributes & FieldAttributes.NotSerialized) == 0 && !typeof(Delegate).IsAssignableFrom(f.FieldType);
 					if (engineType || serialized) f.SetValue(to, Remap(f.GetValue(from), map));
 				}

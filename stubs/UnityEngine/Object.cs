@@ -116,7 +116,11 @@ namespace UnityEngine
 			if (activeFlag == value) return;
 			activeFlag = value;
 			if (value) EngineHost.AwakeTree(this);
-			else EngineHost.StopInactiveCoroutines();
+			else
+			{
+				EngineHost.StopInactiveCoroutines();
+				Physics2D.ExitSwitchedOff();
+			}
 		}
 
 		public T AddComponent<T>() where T : Component, new()
@@ -193,7 +197,19 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		public bool enabled = true;
+		bool enabledFlag = true;
+
+		/// <summary>Switching a collider off sends its trigger exits at once.</summary>
+		public bool enabled
+		{
+			get { return enabledFlag; }
+			set
+			{
+				if (enabledFlag == value) return;
+				enabledFlag = value;
+				if (!value && this is Collider2D) Physics2D.ExitSwitchedOff();
+			}
+		}
 	}
 
 	public class MonoBehaviour : Behaviour

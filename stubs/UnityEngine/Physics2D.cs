@@ -126,10 +126,22 @@ namespace UnityEngine
 				Notify(pair.Value, before.ContainsKey(pair.Key) ? "OnTriggerStay2D" : "OnTriggerEnter2D");
 		}
 
+		/// <summary>Exit at once for the pairs that lost a switched-off collider or a deactivated object.</summary>
+		internal static void ExitSwitchedOff()
+		{
+			List<Collider2D> on = Colliders();
+			foreach (var pair in contacts.Where(p => !on.Contains(p.Value[0]) || !on.Contains(p.Value[1])).ToList())
+			{
+				contacts.Remove(pair.Key);
+				Notify(pair.Value, "OnTriggerExit2D");
+			}
+		}
+
+		/// <summary>The message goes to the scripts of each side that still stands in an active object.</summary>
 		static void Notify(Collider2D[] pair, string message)
 		{
 			for (int k = 0; k < 2; k++)
-				if (!pair[k].destroyed)
+				if (!pair[k].destroyed && pair[k].gameObject.activeInHierarchy)
 					foreach (MonoBehaviour b in pair[k].gameObject.components.OfType<MonoBehaviour>().ToList())
 						EngineHost.Send(b, message, pair[1 - k]);
 		}
