@@ -50,6 +50,7 @@ public class CamManager : MonoBehaviour {
 		checkXRight  = false;
 		checkYTop  = false;
 		checkYBot = false;
+		foreach (Coroutine coro in new[] { coro1, coro2, coro3, coro4 }) if (coro != null) StopCoroutine(coro);
 	}
 
 

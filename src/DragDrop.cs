@@ -422,8 +422,7 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 
 	public void OnPointerDown(PointerEventData pointerEventData)
 	{
-	    // Type, direction and position are cleared per pickup, but Cat_Occupied is kept and only
-	    // cleared when a place turns out to be taken.
+	    // Type, direction, position and Cat_Occupied are cleared per pickup.
 	    ClearCategories();
 		
 		// -999 means no pointer owns this character; a second finger touching it while it is held
@@ -546,6 +545,7 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 	    Cat_Type = null;
 	    Cat_Direction = null;
 	    Cat_Position = null;
+	    Cat_Occupied = null;
 	}
 	/// <summary>
 	/// Only the owning pointer ends the drag, then the drop target is chosen.

@@ -18,7 +18,7 @@ public class ISO_Character : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
 
 	[HideInInspector] public Vector3 screenPoint, dragPos;
 	[HideInInspector] public Vector3 offset;
-	[HideInInspector] public Vector2 previouspos;
+	[HideInInspector] public Vector3 previouspos;
 
 	[HideInInspector] public GameObject Stand;
 	[HideInInspector] public GameObject Stand_Head;
@@ -790,15 +790,12 @@ public class ISO_Character : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
 			}
 		}
 	}
-	/// <summary>
-	/// Cat_Occupied is not reset here, so a flag from an earlier drop can still be set when the
-	/// next drop begins.
-	/// </summary>
 	private void ClearCategories()
 	{
 		Cat_Type = null;
 		Cat_Direction = null;
 		Cat_Position = null;
+		Cat_Occupied = null;
 	}
 	public void OnPointerUp(PointerEventData pointerEventData)
 	{

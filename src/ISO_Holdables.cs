@@ -26,7 +26,7 @@ public class ISO_Holdables : MonoBehaviour,IPointerDownHandler, IPointerUpHandle
     [HideInInspector]
     public Vector3 screenPoint, dragPos, offset; //for drag and drop
     [HideInInspector]
-    public Vector2 previouspos; //previous pos holders
+    public Vector3 previouspos; //previous pos holders
 
     [HideInInspector]
     public GameObject OutsideBoundary; //boundary for objects

@@ -23,6 +23,9 @@ public class CharacterTests
 		Assert.Null(boy.transform.parent);
 		Assert.True(boy.GetComponent<DragDrop>().Stand.activeSelf);
 		Assert.False(Play.Child("Stool", "Occupied").activeSelf);
+		EngineHost.Release();
+		Play.Drag("Boy", new Vector2(-5, -1.6f), 1);
+		Assert.Equal("Bed", boy.transform.parent.name);
 	}
 
 	[Fact]
@@ -93,6 +96,8 @@ public class CharacterTests
 		Assert.True(Play.Child("Couch", "Occupied").activeSelf);
 		Play.Drag("Girl", new Vector2(2, -2), 1);
 		Assert.Equal(-2, Play.World("Girl").z, 1);
+		Play.Drag("Girl", Stool, 1);
+		Assert.Equal("Stool", girl.transform.parent.name);
 	}
 
 	[Fact]
@@ -105,5 +110,7 @@ public class CharacterTests
 		Play.Drag("Ball", new Vector2(0.5f, -4));
 		Assert.Equal(-4 - 0.25f + 0.5f - 0.25f, Play.World("Ball").z, 1);
 		Assert.True(Play.World("Ball").z < before);
+		Play.Hold("Book", new Vector2(10, -1));
+		Assert.InRange(Play.World("Book").z, Play.World("Book").y - 0.5f, Play.World("Book").y + 0.5f);
 	}
 }

@@ -164,9 +164,9 @@ public class FoodTests
 		Play.Drag("Cup", new Vector2(-3.5f, 1.6f));
 		EngineHost.Run(1);
 		Assert.InRange(Play.World("Cup").y, 0.9f, 1.3f);
-		for (int i = 0; i < 2; i++)
+		foreach (float x in new[] { -0.7f, 0.7f })
 		{
-			Play.Tap(CookieJar);
+			Play.Tap(CookieJar + new Vector2(x, 0));
 			EngineHost.Run(1);
 		}
 		GameObject cookie = Play.Find("Cookie(Clone)");

@@ -122,6 +122,11 @@ public class CameraTests
 	public void WhileAnItemIsHeldNearAnEdgeTheCameraScrolls()
 	{
 		Play.MainGame();
+		Play.Tap("Teddy");
+		Play.Hold("Girl", Play.World("Girl"), 1);
+		EngineHost.Run(1);
+		EngineHost.Release();
+		Assert.Equal(0, Camera.main.transform.position.y, 1);
 		Play.Hold("Ball", new Vector2(7.5f, -1));
 		EngineHost.Run(0.3f);
 		Assert.True(Camera.main.transform.position.x > 0.5f);
