@@ -149,10 +149,14 @@ public static class Scenes
 		GameObject maskNull = Movable<DragDropClothes>(Clothes("MaskNull", 0, 0, "NullMask")).Hidden();
 		GameObject boy = Character("Boy", -3, -1, "FrontHold", "BackHold", "Top", "Pant", "FrontArm", "BackArm");
 		GameObject[] pose = { boy.Part("Stand"), boy.Part("Sit"), boy.Part("Sleep") };
-		GameObject cap = pose[0].Part("HG");
-		cap.GetComponent<SpriteRenderer>().sprite = new Sprite("Cap", 0.8f, 0.3f);
-		cap.GetComponent<BoxCollider2D>().enabled = true;
-		cap.With<RemoveHeadGear>(r => { r.HeadNull = headNull; r.EyeNull = eyeNull; r.MaskNull = maskNull; });
+		GameObject cap = Movable<DragDropClothes>(Clothes("Cap", 0, 0, "HeadStand", "HeadSleep")).Hidden();
+		for (int p = 0; p < 3; p++)
+		{
+			pose[p].Part("HG").GetComponent<SpriteRenderer>().sprite = cap.Part(p < 2 ? "HeadStand" : "HeadSleep").GetComponent<SpriteRenderer>().sprite;
+			pose[p].Part("HG").GetComponent<BoxCollider2D>().enabled = true;
+			foreach (string slot in new[] { "HG", "MG", "EG" })
+				pose[p].Part(slot).With<RemoveHeadGear>(r => { r.HeadNull = headNull; r.EyeNull = eyeNull; r.MaskNull = maskNull; });
+		}
 		Obj("EatAnim", Obj("Mouth", boy, 0, 1.5f, 0, "moutheat").Box(0.5f, 0.3f, true).With<DrinkingAction>()).Art(0.5f, 0.3f).Hidden();
 		GameObject marker = Obj("Marker", boy, 0, 2.3f).Art(0.3f, 0.3f);
 		boy.With<ZOrder>().With<DragDrop>(d =>
@@ -171,7 +175,7 @@ public static class Scenes
 			d.ArmFrontHold = new Sprite("ArmFrontHold", 0.8f, 0.2f); d.ArmBackHold = new Sprite("ArmBackHold", 0.8f, 0.2f);
 			d.currshirt = Movable<DragDropClothes>(Clothes("BlueShirt", 0, 0, "Top", "TopSleep")).Hidden();
 			d.currpant = Movable<DragDropClothes>(Clothes("Jeans", 0, 0, "PStand", "PSit", "PSleep")).Hidden();
-			d.currheadg = Movable<DragDropClothes>(Clothes("Cap", 0, 0, "HeadStand", "HeadSleep")).Hidden();
+			d.currheadg = cap;
 			d.curreyeg = eyeNull; d.currmaskg = maskNull;
 			d.walls = walls; d.floors = floors; d.maincam = cam; d.marker = marker;
 			d.charpickup = new AudioClip("PickUp"); d.chardropdown = new AudioClip("DropDown"); d.clothchange = new AudioClip("ClothChange");
@@ -210,7 +214,9 @@ public static class Scenes
 		Obj("TrashAnim", Obj("Dustbin", null, 0.8f, -1.6f, 0, "dustbin").Art(0.8f, 1).Box(0.8f, 1).With<TrashTime>()).Art(0.8f, 1).Hidden();
 		GameObject dispenser = Obj("Dispenser", null, 2, -1.6f, 0, "dispenser").Art(0.8f, 1.2f).Box(0.8f, 1.2f);
 		dispenser.With<DispenseFluid>(d => d.PlaceInside = Obj("PlaceInside", dispenser, 0, -0.3f));
-		Movable<DragDropFood>(States(Obj("Cup", null, -1.6f, -2.5f, 0, "Food").Art(0.5f, 0.5f), "Empty", "Filled")).GetComponent<DragDropFood>().canEat = false;
+		GameObject cup = Movable<DragDropFood>(States(Obj("Cup", null, -1.6f, -2.5f, 0, "Food").Art(0.5f, 0.5f), "Empty", "Filled"));
+		cup.GetComponent<DragDropFood>().canEat = false;
+		cup.GetComponent<DragDropFood>().trashtime = false;
 		GameObject juice = Movable<DragDropFood>(States(Obj("Juice", null, -0.9f, -2.5f, 0, "drinking").Art(0.5f, 0.5f), "Filled", "Drinkanim", "Empty"));
 		juice.GetComponent<DragDropFood>().canEat = false;
 		juice.GetComponent<DragDropFood>().trashtime = false;

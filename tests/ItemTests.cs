@@ -24,8 +24,11 @@ public class ClothesTests
 	{
 		Play.MainGame();
 		DragDrop boy = Play.Find("Boy").GetComponent<DragDrop>();
+		Play.Drag("Boy", new Vector2(-2.8f, -1.6f), 1);
+		Assert.NotNull(boy.Sit_HeadG.GetComponent<SpriteRenderer>().sprite);
 		Play.Tap("HG");
-		Assert.Null(boy.Stand_HeadG.GetComponent<SpriteRenderer>().sprite);
+		Assert.Equal("Stool", boy.transform.parent.name);
+		Assert.Null(boy.Sit_HeadG.GetComponent<SpriteRenderer>().sprite);
 		Assert.False(boy.Stand_HeadG.GetComponent<BoxCollider2D>().enabled);
 		Assert.True(Play.Find("Cap").activeSelf);
 		Assert.False(Play.Find("NullHat").activeSelf);
@@ -122,6 +125,9 @@ public class FoodTests
 		Assert.True(Play.Find("TrashAnim").activeSelf);
 		Assert.Equal(0, Play.Find("CookieJar").GetComponent<Spawner>().count);
 
+		Play.Drag("Cup", Play.World("Dustbin"));
+		Assert.DoesNotContain(EngineHost.log, line => line.Contains("Exception"));
+		Assert.True(Play.Find("Cup"));
 		Play.Drag("Cup", Play.World("Dispenser"));
 		EngineHost.Run(0.5f);
 		Assert.True(Play.Child("Cup", "Filled").activeSelf);

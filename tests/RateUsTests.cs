@@ -18,7 +18,12 @@ public class RateUsTests
 	public void AfterPlayOnTheFirstLaunchThePromptOpensAndRateNowOpensTheStore()
 	{
 		Play.Start();
-		GameObject panel = PlayUntilPrompt();
+		EngineHost.Run(141);
+		Assert.DoesNotContain(EngineHost.log, line => line.Contains("Exception"));
+		Assert.Null(Play.Find("LovingTheGamePanel(Clone)"));
+		Program.Click("PlayButton");
+		EngineHost.Run(0.5f);
+		GameObject panel = Play.Find("LovingTheGamePanel(Clone)");
 		Assert.True(panel.activeSelf);
 		Text[] labels = panel.GetComponentsInChildren<Text>();
 		Assert.Equal(new[] { "Ok", "Later" }, new[] { labels[0].text, labels[1].text });

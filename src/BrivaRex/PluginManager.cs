@@ -43,7 +43,8 @@ namespace BrivaRex
 
 		void Update ()
 		{
-			GetComponent<LovingTheGame> ().UpdateTimer ();
+			if (GameManager.Instance)
+				GetComponent<LovingTheGame> ().UpdateTimer ();
 		}
 
 		public static void Log (string message)
