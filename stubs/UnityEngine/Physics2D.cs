@@ -133,7 +133,7 @@ namespace UnityEngine
 			foreach (var pair in contacts.Where(p => !on.Contains(p.Value[0]) || !on.Contains(p.Value[1])).ToList())
 			{
 				contacts.Remove(pair.Key);
-				Notify(pair.Value, "OnTriggerExit2D");
+				if (!pair.Value[0].destroyed && !pair.Value[1].destroyed) Notify(pair.Value, "OnTriggerExit2D");
 			}
 		}
 
