@@ -137,11 +137,13 @@ public class WebViewTests
 	{
 		Play.Start();
 		var web = new WebViewManager();
-		web.loadWebView("https://page", url => url + "?from=app");
+		string heard = null;
+		web.loadWebView("https://page", url => url + "?from=app", url => heard = url);
 		var load = EngineHost.nativeCalls.Last();
 		Assert.Equal("loadWebView", load.Key);
 		Assert.Equal(new object[] { "https://page", 0 }, load.Value.Take(2));
 		Assert.Equal("https://next?from=app", ((AndroidJavaProxy)load.Value[2]).Invoke("redirectURL", new object[] { "https://next" }));
+		Assert.Equal("https://next", heard);
 		web.displayWebView();
 		web.closeWebView();
 		Assert.Equal(new[] { "displayWebView", "closeWebView" }, EngineHost.nativeCalls.Skip(1).Select(c => c.Key));

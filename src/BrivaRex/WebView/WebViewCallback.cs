@@ -34,6 +34,10 @@ namespace BrivaRex.WebView
 		public string redirectURL( string url )
 		{			
 			Debug.Log( "Redirecting to " + url );
+			if ( urlHandler != null )
+			{
+				urlHandler( url );
+			}
 			// Throws if redirect was never assigned. The URL-handler constructor leaves it null
 			// unless the caller sets it.
 			return redirect( url );

@@ -38,7 +38,7 @@ namespace BrivaRex.UI.RateUs
 
 		public void UpdateTimer()
 		{
-			time = Time.frameCount * Time.deltaTime;
+			time = Time.time;
 			if(time >= 140)
 			{
 				if (count == 1 || count == 3)
