@@ -16,7 +16,7 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 	public Vector3 offset;
 	private string draglayer = "dragged";
 	private int pointID = -999;
-	public Vector2 previouspos;
+	public Vector3 previouspos;
 	public GameObject Stand;
 	public GameObject Stand_Top;
 	public GameObject Stand_FrontArm;
@@ -429,6 +429,7 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 		// is ignored until the first lifts.
 		if (pointID == -999)
 		{
+		    isFall = false;
 		    if (marker && marker.activeSelf)
 		    {
 		        marker.SetActive(false);
@@ -557,6 +558,7 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 		{
 		    currchairbed = null;
 	        
+		    flurrys.Clear();
 		    flurrys.Add("Character_Name");
 		    flurrys.Add(gameObject.name);
 		    
@@ -581,10 +583,6 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 			var hit = Physics2D.RaycastAll(transform.position, -Vector2.up, 0.1f);
 			for (int i = 0; i < hit.Length; i++)
 			{
-			    // Categories are read for every hit, including ones the branch below rejects, so a
-			    // later hit can see type, direction and occupancy set by an earlier one.
-			    GetCategories(hit[i].collider.transform);
-			    
 				// Layer 8 and objects tagged "character" are not furniture, so they go to the wall
 				// check below instead of the seat logic.
 				if (hit[i].collider != null && hit[i].collider.gameObject.layer != 8 && (hit[i].collider.gameObject.tag != "character"))
@@ -720,8 +718,8 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 				}
 			}
 
-			// The list collects furniture type and character name as key/value pairs for one
-			// event, but it is never cleared, so each drop logs all earlier pairs again.
+			// The list collects furniture type and character name as key/value pairs for this drop's
+			// event.
 			Stub.LogEvent("Character_Drop",flurrys.ToArray());
 		}
 	}

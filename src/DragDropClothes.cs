@@ -12,7 +12,7 @@ public class DragDropClothes : MonoBehaviour, IPointerDownHandler, IPointerUpHan
     public Vector3              screenPoint;
     public Vector3              dragPos;
     public Vector3              offset;
-    public Vector2              previouspos  = new Vector3(0, 0, 0);
+    public Vector3              previouspos  = new Vector3(0, 0, 0);
     public GameObject[]         walls;
     public GameObject[]         floors;
     public GameObject           outside;
@@ -38,6 +38,7 @@ public class DragDropClothes : MonoBehaviour, IPointerDownHandler, IPointerUpHan
     public void OnPointerDown(PointerEventData pointerEventData) {
         // Only an idle item accepts a new press, so two fingers cannot fight over one item.
         if (pointID == -999) {
+            isFall = false;
             GetComponent<ZOrder>().startZOrder();
 
             maincam.GetComponent<CamManager>().GetObj(gameObject);

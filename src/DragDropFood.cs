@@ -19,7 +19,7 @@ public class DragDropFood : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
     private bool                isHeldFront;
     private bool                isHeldBack;
 
-    public  Vector2             previouspos     = new Vector3(0, 0, 0);
+    public  Vector3             previouspos     = new Vector3(0, 0, 0);
     private string              draglayer       = "dragged";
     public  Vector3             screenPoint;
     public  Vector3             dragPos;
@@ -79,14 +79,16 @@ public class DragDropFood : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
     }
 
     /// <summary>
-    /// Cleared when the drop was handled by a mouth, bin, dispenser or hand, so that drop does not
-    /// start a fall; the wall check then sets it back to true.
+    /// Set on each release and cleared when the drop was handled by a mouth, bin, dispenser or hand,
+    /// so that drop does not start a fall.
     /// </summary>
     bool isfallok = true;
 
     public void OnPointerDown(PointerEventData pointerEventData) {
         if (pointID == -999)
         {
+
+            isFall = false;
 
             // Picking up an item that is being held frees the hand on the character that held it.
             if (isHeldFront)
@@ -106,7 +108,7 @@ public class DragDropFood : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
             // Frame count and position at press time are used on release to tell a tap from a
             // drag.
             initcount = Time.frameCount;
-            initpos = Input.mousePosition;
+            initpos = pointerEventData.position;
 
             GetComponent<ZOrder>().startZOrder();
 
@@ -142,7 +144,7 @@ public class DragDropFood : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
             // A tap is under 0.25 s, estimated as frame count times the current frame's deltaTime,
             // e.g. 10 frames at 0.016 s is 0.16 s, with under 15 pixels of movement. A tap cancels
             // the pending lift and logs no drop.
-            if ((Time.frameCount - initcount) * Time.deltaTime < 0.25f && Vector2.Distance(Input.mousePosition, initpos) < 15f)
+            if ((Time.frameCount - initcount) * Time.deltaTime < 0.25f && Vector2.Distance(pointerEventData.position, initpos) < 15f)
             {
                 if (tempcor != null)
                 {
@@ -161,6 +163,8 @@ public class DragDropFood : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
                 GetComponent<AudioSource>().Play();
             }
 
+            // A lift still pending after a quick drag must not fire after the release.
+            StopCoroutine(tempcor);
             touchoffset = 0;
 
             GameObject.Find("GameManager").GetComponent<GameManager>().removePoint(pointID);
@@ -169,7 +173,8 @@ public class DragDropFood : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
             isClicked   = false;
 
             GetComponent<ZOrder>().SetZOrder();
-            
+
+            isfallok = true;
             RaycastHit2D[] hits = Physics2D.RaycastAll(transform.position, -Vector2.up, 0.1f);
             for (int i = 0; i < hits.Length; i++) {
                 // Actions run in the order the ray returns hits, and one drop can trigger several
@@ -190,6 +195,8 @@ public class DragDropFood : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 
 
                         GetComponent<SpriteRenderer>().enabled = false;
+                        // The hidden item cannot be picked up and eaten a second time.
+                        GetComponent<Collider2D>().enabled = false;
                     }
                 }
                 else if (hits[i].collider.gameObject.tag == "dustbin") {
@@ -245,6 +252,7 @@ public class DragDropFood : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
                             // undone on the next press.
                             transform.SetParent(hit2[q].transform);
                             isHeldFront = true;
+                            break;
                         }
                     }
                     else if (hit2[q].gameObject.tag == "backhold") {
@@ -259,6 +267,7 @@ public class DragDropFood : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
                             StartCoroutine(temp2);
                             transform.SetParent(hit2[q].transform);
                             isHeldBack = true;
+                            break;
                         }
                     }
                 }
@@ -292,8 +301,7 @@ public class DragDropFood : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
         }
     }
     /// <summary>
-    /// Moves the item to the hand in 10 steps of 0.1, about 0.01 s apart. Lerp is never called with
-    /// t = 1, so the item ends about 10% short of End, at t = 0.9.
+    /// Moves the item to the hand in 10 steps of 0.1, about 0.01 s apart, and then onto End.
     /// </summary>
     IEnumerator LerpTime(GameObject obj, Vector3 Start, Vector3 End) {
         float time = 0;
@@ -302,6 +310,7 @@ public class DragDropFood : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
             time += 0.1f;
             yield return new WaitForSeconds(0.01f);
         } while (time < 1);
+        obj.transform.position = End;
         yield return null;
     }
 

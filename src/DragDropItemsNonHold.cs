@@ -25,7 +25,7 @@ public class DragDropItemsNonHold : MonoBehaviour, IPointerDownHandler, IPointer
     public Vector3              screenPoint;
     public Vector3              dragPos;
     public Vector3              offset;
-    public Vector2              previouspos     = new Vector3(0, 0, 0);
+    public Vector3              previouspos     = new Vector3(0, 0, 0);
     public GameObject           outside;
 
     public GameObject           maincam;
@@ -62,6 +62,7 @@ public class DragDropItemsNonHold : MonoBehaviour, IPointerDownHandler, IPointer
 
     public void OnPointerDown(PointerEventData pointerEventData) {
         if (pointID == -999) {
+            isFall = false;
             if (isHeldFront) {
                 isHeldFront = false;
                 transform.SetParent(null);
@@ -75,7 +76,7 @@ public class DragDropItemsNonHold : MonoBehaviour, IPointerDownHandler, IPointer
             }
 
             initcount = Time.frameCount;
-            initpos = Input.mousePosition;
+            initpos = pointerEventData.position;
 
             GetComponent<ZOrder>().startZOrder();
 
@@ -105,7 +106,7 @@ public class DragDropItemsNonHold : MonoBehaviour, IPointerDownHandler, IPointer
         if (pointID == pointerEventData.pointerId) {
             // A short, nearly still press counts as a tap: the delayed lift is cancelled and no
             // drop event is logged.
-            if ((Time.frameCount - initcount) * Time.deltaTime < 0.25f && Vector2.Distance(Input.mousePosition, initpos) < 15f) {
+            if ((Time.frameCount - initcount) * Time.deltaTime < 0.25f && Vector2.Distance(pointerEventData.position, initpos) < 15f) {
                 if (tempcor != null) {
                     StopCoroutine(tempcor);
                 }
@@ -123,6 +124,8 @@ public class DragDropItemsNonHold : MonoBehaviour, IPointerDownHandler, IPointer
                 }
             }
 
+            // A lift still pending after a quick drag must not fire after the release.
+            StopCoroutine(tempcor);
             touchoffset = 0f;
 
             GameObject.Find("GameManager").GetComponent<GameManager>().removePoint(pointID);
@@ -133,23 +136,8 @@ public class DragDropItemsNonHold : MonoBehaviour, IPointerDownHandler, IPointer
             GetComponent<ZOrder>().SetZOrder();
             
             RaycastHit2D[] hits = Physics2D.RaycastAll(transform.position, -Vector2.up, 0.1f);
+            isfallok = true;
 
-            // The wall check runs before the hand check, so isfallok still holds the value left by
-            // the last release when this check reads it.
-            for (int i = 0; i < hits.Length; i++) {
-                for (int j = 0; j < walls.Length; j++) {
-                    if (hits[i].collider.gameObject == walls[j]) {
-                        if (isfallok) {
-                            isFall = true;
-
-                        }
-                        else if (!isfallok) {
-                            isfallok = true;
-                        }
-                    }
-                }
-            }
-            
             cf.useTriggers = true;
             hit2 = new Collider2D[10];
 
@@ -159,8 +147,8 @@ public class DragDropItemsNonHold : MonoBehaviour, IPointerDownHandler, IPointer
             for (int q = 0; q < amt; q++) {
                 if (hit2[q].gameObject.tag == "fronthold") {
                     if (gameObject.tag == "furniture") {
-                        // A furniture item over a hand collider clears isfallok, and this affects
-                        // the wall check on the next release, not this one.
+                        // A furniture item over a hand collider clears isfallok, so the wall check
+                        // below starts no fall.
                         isfallok = false;
                     }
 
@@ -176,6 +164,7 @@ public class DragDropItemsNonHold : MonoBehaviour, IPointerDownHandler, IPointer
                             StartCoroutine(temp1);
                             transform.SetParent(hit2[q].transform);
                             isHeldFront = true;
+                            break;
                         }
 
                     }
@@ -197,6 +186,21 @@ public class DragDropItemsNonHold : MonoBehaviour, IPointerDownHandler, IPointer
                             StartCoroutine(temp2);
                             transform.SetParent(hit2[q].transform);
                             isHeldBack = true;
+                            break;
+                        }
+                    }
+                }
+            }
+            // The wall check runs after the hand check, so it reads this release's isfallok.
+            for (int i = 0; i < hits.Length; i++) {
+                for (int j = 0; j < walls.Length; j++) {
+                    if (hits[i].collider.gameObject == walls[j]) {
+                        if (isfallok) {
+                            isFall = true;
+
+                        }
+                        else if (!isfallok) {
+                            isfallok = true;
                         }
                     }
                 }
@@ -222,8 +226,7 @@ public class DragDropItemsNonHold : MonoBehaviour, IPointerDownHandler, IPointer
     }
 
     /// <summary>
-    /// Stops at t = 0.9 after 10 steps, so the item rests just short of the hand's position, not on
-    /// it.
+    /// Moves the item in 10 steps, then sets it on the hand's position.
     /// </summary>
     IEnumerator LerpTime(GameObject obj, Vector3 Start, Vector3 End) {
         float time = 0;
@@ -232,6 +235,7 @@ public class DragDropItemsNonHold : MonoBehaviour, IPointerDownHandler, IPointer
             time += 0.1f;
             yield return new WaitForSeconds(0.01f);
         } while (time < 1);
+        obj.transform.position = End;
         yield return null;
     }
 

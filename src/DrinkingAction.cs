@@ -69,15 +69,19 @@ public class DrinkingAction : MonoBehaviour
     {
         if (col.gameObject.tag == "drinking")
         {
-            // Drinking starts only while the item is being dragged; a drink dropped onto the
-            // trigger does nothing.
-            if (col.gameObject.GetComponent<DragDropFood>().isClicked)
+            // Drinking starts only while a DragDropFood drink is being dragged; a drink dropped
+            // onto the trigger, or another kind of drinking item, does nothing.
+            if (col.gameObject.GetComponent<DragDropFood>() && col.gameObject.GetComponent<DragDropFood>().isClicked)
             {
+                // A drink still being drunk here goes back to Filled before the new one starts.
+                if (isDrinking)
+                {
+                    switchToFilled(drink);
+                    StopCoroutine(coro);
+                }
                 switchToDrink(col.gameObject);
                 IEnumerator drinkRoutine = drinkfull(col.gameObject);
                 coro = StartCoroutine(drinkRoutine);
-                // drink must be set before the 2.45 s wait ends, because switchToEmpty reads
-                // drink.name for its event.
                 drink = col.gameObject;
                 isDrinking = true;
             }
@@ -94,7 +98,7 @@ public class DrinkingAction : MonoBehaviour
         {
             // Only a drag that leaves while drinking is still running cancels it; after
             // switchToEmpty, isDrinking stays true, so a later exit does not refill the drink.
-            if (col.gameObject.GetComponent<DragDropFood>().isClicked && isDrinking)
+            if (col.gameObject.GetComponent<DragDropFood>() && col.gameObject.GetComponent<DragDropFood>().isClicked && isDrinking)
             {
                 isDrinking = false;
                 switchToFilled(col.gameObject);
@@ -160,14 +164,13 @@ public class DrinkingAction : MonoBehaviour
     /// </summary>
     public void switchToEmpty(GameObject obj)
     {
-        Stub.LogEvent("Drink_Finished", "Drink_Name", drink.name);
-
         for (int i = 0; i < obj.transform.childCount; i++)
         {
             if (obj.transform.GetChild(i).gameObject.name == "Drinkanim")
             {
                 if (obj.transform.GetChild(i).gameObject.activeSelf == true)
                 {
+                    Stub.LogEvent("Drink_Finished", "Drink_Name", obj.name);
                     obj.transform.GetChild(i).gameObject.SetActive(false);
 
                     for (int j = 0; j < obj.transform.childCount; j++)

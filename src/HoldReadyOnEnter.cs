@@ -107,7 +107,8 @@ public class HoldReadyOnEnter : MonoBehaviour
     }
     /// <summary>
     /// Unity reports a destroyed collider as false, so this catches items destroyed while inside,
-    /// which never raise OnTriggerExit2D, and clears both the hold and ready flags.
+    /// which never raise OnTriggerExit2D. Once, and only for the arm this zone made ready that
+    /// holds nothing now, it clears the hold and ready flags.
     /// </summary>
     void Update()
     {
@@ -116,7 +117,8 @@ public class HoldReadyOnEnter : MonoBehaviour
             if (!currcol)
             {
                 Debug.Log("hereupdate");
-                if (gameObject.name == "FrontHold")
+                Enter = false;
+                if (gameObject.name == "FrontHold" && FReady && transform.childCount == 0)
                 {
                     Char.GetComponent<DragDrop>().isHoldF = false;
                     Char.GetComponent<DragDrop>().isHoldReady = false;
@@ -124,7 +126,7 @@ public class HoldReadyOnEnter : MonoBehaviour
                     FrontArmSit.GetComponent<SpriteRenderer>().sprite = Char.GetComponent<DragDrop>().ArmFront;
                     FrontArmStand.GetComponent<SpriteRenderer>().sprite = Char.GetComponent<DragDrop>().ArmFront;
                 }
-                else if (gameObject.name == "BackHold")
+                else if (gameObject.name == "BackHold" && BReady && transform.childCount == 0)
                 {
                     Char.GetComponent<DragDrop>().isHoldB = false;
                     Char.GetComponent<DragDrop>().isHoldReady = false;
@@ -137,7 +139,7 @@ public class HoldReadyOnEnter : MonoBehaviour
     }
     /// <summary>
     /// Resets the ready pose only if the arm did not grab the item; once isHoldF/isHoldB is set,
-    /// the holding sprite stays.
+    /// the holding sprite stays. The shared isHoldReady is cleared only by the zone that set it.
     /// </summary>
     void OnTriggerExit2D(Collider2D col)
     {
@@ -151,7 +153,7 @@ public class HoldReadyOnEnter : MonoBehaviour
                     {
                         if (Char.GetComponent<DragDrop>().isHoldF == false)
                         {
-                            Char.GetComponent<DragDrop>().isHoldReady = false;
+                            if (FReady) Char.GetComponent<DragDrop>().isHoldReady = false;
                             FReady = false;
                             FrontArmSit.GetComponent<SpriteRenderer>().sprite = Char.GetComponent<DragDrop>().ArmFront;
                             FrontArmStand.GetComponent<SpriteRenderer>().sprite = Char.GetComponent<DragDrop>().ArmFront;
@@ -161,7 +163,7 @@ public class HoldReadyOnEnter : MonoBehaviour
                     {
                         if (Char.GetComponent<DragDrop>().isHoldB == false)
                         {
-                            Char.GetComponent<DragDrop>().isHoldReady = false;
+                            if (BReady) Char.GetComponent<DragDrop>().isHoldReady = false;
                             BReady = false;
                             BackArmSit.GetComponent<SpriteRenderer>().sprite = Char.GetComponent<DragDrop>().ArmBack;
                             BackArmStand.GetComponent<SpriteRenderer>().sprite = Char.GetComponent<DragDrop>().ArmBack;
@@ -177,7 +179,7 @@ public class HoldReadyOnEnter : MonoBehaviour
                     {
                         if (Char.GetComponent<DragDrop>().isHoldF == false)
                         {
-                            Char.GetComponent<DragDrop>().isHoldReady = false;
+                            if (FReady) Char.GetComponent<DragDrop>().isHoldReady = false;
                             FReady = false;
                             FrontArmSit.GetComponent<SpriteRenderer>().sprite = Char.GetComponent<DragDrop>().ArmFront;
                             FrontArmStand.GetComponent<SpriteRenderer>().sprite = Char.GetComponent<DragDrop>().ArmFront;
@@ -187,7 +189,7 @@ public class HoldReadyOnEnter : MonoBehaviour
                     {
                         if (Char.GetComponent<DragDrop>().isHoldB == false)
                         {
-                            Char.GetComponent<DragDrop>().isHoldReady = false;
+                            if (BReady) Char.GetComponent<DragDrop>().isHoldReady = false;
                             BReady = false;
                             BackArmSit.GetComponent<SpriteRenderer>().sprite = Char.GetComponent<DragDrop>().ArmBack;
                             BackArmStand.GetComponent<SpriteRenderer>().sprite = Char.GetComponent<DragDrop>().ArmBack;

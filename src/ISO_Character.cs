@@ -437,17 +437,16 @@ public class ISO_Character : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
 
 	/// <summary>
 	/// Eases the removed item from where it starts toward 0.6 down and a random sideways offset of
-	/// up to ±0.3 over 10 steps of 0.01 s. The target is taken from the current position each step,
-	/// so the item keeps drifting instead of stopping at a fixed spot.
+	/// up to ±0.3 over 10 steps of 0.01 s.
 	/// </summary>
 	IEnumerator droptofeet(GameObject dropthis)
 	{
 		float x = 0f;
 		float randval = Random.Range(-0.3f, 0.3f);
-		Vector2 pos = dropthis.transform.position;
+		Vector3 pos = dropthis.transform.position;
 		do
 		{
-			dropthis.transform.position = Vector2.Lerp(pos, new Vector2(dropthis.transform.position.x + randval, dropthis.transform.position.y - 0.6f), x);
+			dropthis.transform.position = Vector3.Lerp(pos, new Vector3(pos.x + randval, pos.y - 0.6f, pos.z), x);
 			x += 0.1f;
 
 			yield return new WaitForSeconds(.01f);
@@ -681,6 +680,7 @@ public class ISO_Character : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
 		ClearCategories();
 		if (pointID == -999)
 		{
+			isFall = false;
 			// The detector is off while dragging and Z_Space on; OnPointerUp reverses both.
 			detector.SetActive(false);
 			zspace.SetActive(true);
@@ -807,6 +807,7 @@ public class ISO_Character : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
 
 			// Pairs are added as key then value, so the list must keep even length for the event
 			// parameters.
+			flurrys.Clear();
 			flurrys.Add("Character_Name");
 			flurrys.Add(gameObject.name);
 			if (chardropdown)
@@ -825,7 +826,6 @@ public class ISO_Character : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
 			RaycastHit2D[] hits = Physics2D.RaycastAll(transform.position, -Vector2.up, 0.1f);
 			for (int i = 0; i < hits.Length; i++)
 			{
-				GetCategories(hits[i].collider.transform);
 				// Layer 8 and other characters are skipped as seats; such a hit falls to the wall
 				// check instead.
 				if (hits[i].collider != null && hits[i].collider.gameObject.layer != 8 && hits[i].collider.gameObject.tag != "character")
@@ -966,8 +966,6 @@ public class ISO_Character : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
 					}
 				}
 			}
-			// flurrys is never cleared here, so each logged drop also carries the type and name
-			// pairs gathered by every earlier drop.
 			Stub.LogEvent("Character_Drop", flurrys.ToArray());
 
 		}

@@ -14,7 +14,7 @@ public class ISO_Clothes : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     public Vector3 screenPoint;
     public Vector3 dragPos;
     public Vector3 offset;
-    public Vector2 previouspos;
+    public Vector3 previouspos;
     public GameObject[] walls;
     public GameObject[] floors;
     public GameObject outside;
@@ -38,6 +38,7 @@ public class ISO_Clothes : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         
         if (pointID == -999)
         {
+            isFall = false;
             this.GetComponent<ZOrder>().startZOrder();
             maincam.GetComponent<CamManager>().GetObj(this.gameObject);
             pointID = pointerEventData.pointerId;

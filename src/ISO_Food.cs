@@ -29,7 +29,7 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
     private bool isHeldFront;
     private bool isHeldBack;
     [HideInInspector]
-    public Vector2 previouspos;
+    public Vector3 previouspos;
     [HideInInspector]
     public Vector3 screenPoint;
     [HideInInspector]
@@ -124,6 +124,7 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
     {
         if (pointID == -999)
         {
+            isFall = false;
             // While dragged, Z_Space is active and Detector is off. Pointer up restores both.
             detector.SetActive(false);
             zspace.SetActive(true);
@@ -142,7 +143,7 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
                 currchar.GetComponent<ISO_Character>().isHoldB = false;
             }
             initcount = Time.frameCount;
-            initpos = Input.mousePosition;
+            initpos = pointerEventData.position;
             this.GetComponent<ZOrder>().startZOrder();
             maincam.GetComponent<CamManager>().GetObj(this.gameObject);
             pointID = pointerEventData.pointerId;
@@ -176,7 +177,7 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
             // Elapsed time is estimated as frames times the last frame's delta. Under 0.25 s and
             // under 15 px of movement counts as a tap, which cancels the pending lift and is not
             // logged as a drop.
-            if ((Time.frameCount - initcount) * Time.deltaTime < 0.25f && Vector2.Distance(Input.mousePosition, initpos) < 15)
+            if ((Time.frameCount - initcount) * Time.deltaTime < 0.25f && Vector2.Distance(pointerEventData.position, initpos) < 15)
             {
                 if(tempcor!=null)
                 StopCoroutine(tempcor);
@@ -190,7 +191,9 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
                 GetComponent<AudioSource>().clip = placedown;
                 GetComponent<AudioSource>().Play();
             }
-            // Resetting to zero also drops the lift if the coroutine has already fired.
+            // A lift still pending after a quick drag is stopped; resetting to zero also drops the
+            // lift if the coroutine has already fired.
+            StopCoroutine(tempcor);
             touchoffset = 0;
             
             
@@ -198,6 +201,7 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
             pointID = -999;
             isClicked = false;
             this.GetComponent<ZOrder>().SetZOrder();
+            isfallok = true;
             RaycastHit2D[] hit = Physics2D.RaycastAll(this.transform.position, -Vector2.up, 0.1f);
             for (int i = 0; i < hit.Length; i++)
             {
@@ -224,6 +228,8 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
                         StartCoroutine(a);
 
                         this.GetComponent<SpriteRenderer>().enabled = false;
+                        // The hidden item cannot be picked up and eaten a second time.
+                        this.GetComponent<Collider2D>().enabled = false;
                     }
                     
                 }else if (hit[i].collider.gameObject.tag == "dustbin")
@@ -291,6 +297,7 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
                                 this.transform.SetParent(hit2[i].transform);
 
                                 isHeldFront = true;
+                                break;
                             }
                             
 
@@ -314,6 +321,7 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
                                 this.transform.SetParent(hit2[i].transform);
 
                                 isHeldBack = true;
+                                break;
                             }
                             
 
@@ -336,8 +344,7 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 
                     if (hit[i].collider.gameObject == walls[j])
                     {
-                        // A blocked fall is not carried over. Hitting a wall with isfallok false
-                        // sets it back to true for later releases, without a fall.
+                        // A drop that something else took starts no fall.
                         if (isfallok)
                         {
                             isFall = true;
@@ -369,8 +376,7 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
         float time = 0;
 
 
-        // Ten steps of 0.1 with a wait of about 0.01 s each. The last step lerps at 0.9, so the
-        // object stops 10% short of End.
+        // Ten steps of 0.1 with a wait of about 0.01 s each, then the object is set on End.
         do
         {
             obj.transform.position = Vector3.Lerp(Start, End, time);
@@ -378,6 +384,7 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
             time += 0.1f;
             yield return new WaitForSeconds(0.01f);
         } while (time < 1);
+        obj.transform.position = End;
 
 
 

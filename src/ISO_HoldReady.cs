@@ -95,13 +95,15 @@ public class ISO_HoldReady : MonoBehaviour {
         //in case the key doesnt trigger holdable
         if(Enter)
         {
-           // Runs when the entered collider was destroyed without an exit event; both the hold and
-           // ready flags are cleared and the arm reset.
+           // Runs once when the entered collider was destroyed without an exit event; for the arm
+           // this zone made ready that holds nothing now, the hold and ready flags are cleared and
+           // the arm reset.
            if(!currcol)
             {
 
                 Debug.Log("hereupdate");
-                if (this.gameObject.name == "FHP")
+                Enter = false;
+                if (this.gameObject.name == "FHP" && FReady && transform.childCount == 0)
                 {
                     Char.GetComponent<ISO_Character>().isHoldF = false;
 
@@ -112,7 +114,7 @@ public class ISO_HoldReady : MonoBehaviour {
                     FrontArmStand.GetComponent<SpriteRenderer>().sprite = Char.GetComponent<ISO_Character>().ArmFront;
 
                 }
-                else if (this.gameObject.name == "BHP")
+                else if (this.gameObject.name == "BHP" && BReady && transform.childCount == 0)
                 {
                     Char.GetComponent<ISO_Character>().isHoldB = false;
                     Char.GetComponent<ISO_Character>().isHoldReady = false;
@@ -134,11 +136,11 @@ public class ISO_HoldReady : MonoBehaviour {
                 if (Enter)
                 {
                     // Arm is only lowered if the hand did not take the item; a held item stays
-                    // raised.
+                    // raised. The shared isHoldReady is cleared only by the zone that set it.
                     if (this.gameObject.name == "FHP" && !Char.GetComponent<ISO_Character>().isHoldF)
                     {
 
-                        Char.GetComponent<ISO_Character>().isHoldReady = false;
+                        if (FReady) Char.GetComponent<ISO_Character>().isHoldReady = false;
                         FReady = false;
 
                         FrontArmSit.GetComponent<SpriteRenderer>().sprite = Char.GetComponent<ISO_Character>().ArmFront;
@@ -147,7 +149,7 @@ public class ISO_HoldReady : MonoBehaviour {
                     else if (this.gameObject.name == "BHP" && !Char.GetComponent<ISO_Character>().isHoldB)
                     {
 
-                        Char.GetComponent<ISO_Character>().isHoldReady = false;
+                        if (BReady) Char.GetComponent<ISO_Character>().isHoldReady = false;
                         BReady = false;
                         BackArmSit.GetComponent<SpriteRenderer>().sprite = Char.GetComponent<ISO_Character>().ArmBack;
                         BackArmStand.GetComponent<SpriteRenderer>().sprite = Char.GetComponent<ISO_Character>().ArmBack;
@@ -162,7 +164,7 @@ public class ISO_HoldReady : MonoBehaviour {
                     if (this.gameObject.name == "FHP" && !Char.GetComponent<ISO_Character>().isHoldF)
                     {
 
-                        Char.GetComponent<ISO_Character>().isHoldReady = false;
+                        if (FReady) Char.GetComponent<ISO_Character>().isHoldReady = false;
                         FReady = false;
 
                         FrontArmSit.GetComponent<SpriteRenderer>().sprite = Char.GetComponent<ISO_Character>().ArmFront;
@@ -171,7 +173,7 @@ public class ISO_HoldReady : MonoBehaviour {
                     else if (this.gameObject.name == "BHP" && !Char.GetComponent<ISO_Character>().isHoldB)
                     {
 
-                        Char.GetComponent<ISO_Character>().isHoldReady = false;
+                        if (BReady) Char.GetComponent<ISO_Character>().isHoldReady = false;
                         BReady = false;
                         BackArmSit.GetComponent<SpriteRenderer>().sprite = Char.GetComponent<ISO_Character>().ArmBack;
                         BackArmStand.GetComponent<SpriteRenderer>().sprite = Char.GetComponent<ISO_Character>().ArmBack;

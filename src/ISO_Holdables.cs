@@ -118,6 +118,7 @@ public class ISO_Holdables : MonoBehaviour,IPointerDownHandler, IPointerUpHandle
         // Ignore extra presses while another pointer already holds the item.
         if (pointID == -999)
         {
+            isFall = false;
 
             //deactivate detector object
             detector.SetActive(false);
@@ -138,7 +139,7 @@ public class ISO_Holdables : MonoBehaviour,IPointerDownHandler, IPointerUpHandle
             }
 
             initcount = Time.frameCount;
-            initpos = Input.mousePosition;
+            initpos = pointerEventData.position;
 
             // Camera manager is told which object is being dragged.
             maincam.GetComponent<CamManager>().GetObj(gameObject);
@@ -183,7 +184,7 @@ public class ISO_Holdables : MonoBehaviour,IPointerDownHandler, IPointerUpHandle
 
             //offset position and set pointId
             if (((Time.frameCount - initcount) * Time.deltaTime) < 0.25f
-                && Vector2.Distance((Vector2)Input.mousePosition, initpos) < 15f)
+                && Vector2.Distance(pointerEventData.position, initpos) < 15f)
             {
                 
                 // A tap is under 0.25 s (frames times current deltaTime, so an estimate) and under
@@ -206,6 +207,8 @@ public class ISO_Holdables : MonoBehaviour,IPointerDownHandler, IPointerUpHandle
                 GetComponent<AudioSource>().Play();
             }
 
+            // A lift still pending after a quick drag must not fire after the release.
+            StopCoroutine(tempcor);
             touchoffset = 0;
             GameObject.Find("GameManager").GetComponent<GameManager>().removePoint(pointID);
             // Resetting to -999 frees the item for the next press; this must follow removePoint,
@@ -216,27 +219,7 @@ public class ISO_Holdables : MonoBehaviour,IPointerDownHandler, IPointerUpHandle
             //check if near wall collider so that
             //object falls
            RaycastHit2D[] hits =  Physics2D.RaycastAll(transform.position, -Vector2.up,0.1f);
-
-            //box collider 2d hit check
-           for(int i =0;i<hits.Length;i++)
-            {
-                // Released over a wall within 0.1 units below: fall, unless isfallok was cleared
-                // by a hold zone, in which case only the flag is reset so the next release can
-                // fall.
-                for(int k = 0;k<walls.Length;k++)
-                {
-                    if (hits[i].collider.gameObject== walls[k])
-                    {
-                        if(isfallok)
-                        {
-                            isFall = true;
-                        }else if(!isfallok)
-                        {
-                            isfallok = true;
-                        }
-                    }
-                }
-            }
+            isfallok = true;
 
             //overlap check for holdable areas
             //for objects with box collider
@@ -256,8 +239,8 @@ public class ISO_Holdables : MonoBehaviour,IPointerDownHandler, IPointerUpHandle
                     //if this object is a furniture,do not allow to fall
                     if(gameObject.tag=="furniture")
                     {
-                        // Furniture released over a hold zone must not fall on the next wall
-                        // check.
+                        // Furniture released over a hold zone must not fall on the wall check
+                        // below.
                         isfallok = false;
                     }
                     if (gameObject.tag == "furniture" || gameObject.tag == "drinking")
@@ -277,6 +260,7 @@ public class ISO_Holdables : MonoBehaviour,IPointerDownHandler, IPointerUpHandle
                             // zone (childCount > 0) rejects other items.
                             this.transform.SetParent(hit2[i].transform);
                             isHeldFront = true;
+                            break;
                         }
                     }
                 }
@@ -300,10 +284,31 @@ public class ISO_Holdables : MonoBehaviour,IPointerDownHandler, IPointerUpHandle
                             StartCoroutine(coroutine);
                             this.transform.SetParent(hit2[i].transform);
                             isHeldBack = true;
+                            break;
                         }
                     }
                 }
 
+            }
+
+            //box collider 2d hit check
+           for(int i =0;i<hits.Length;i++)
+            {
+                // Released over a wall within 0.1 units below: fall, unless a hold zone cleared
+                // isfallok on this release.
+                for(int k = 0;k<walls.Length;k++)
+                {
+                    if (hits[i].collider.gameObject== walls[k])
+                    {
+                        if(isfallok)
+                        {
+                            isFall = true;
+                        }else if(!isfallok)
+                        {
+                            isfallok = true;
+                        }
+                    }
+                }
             }
 
            
@@ -337,7 +342,7 @@ public class ISO_Holdables : MonoBehaviour,IPointerDownHandler, IPointerUpHandle
     }
 
     /// <summary>
-    /// Moves in 10 steps of 0.1, so it stops at 90% of the way (Lerp at 0.9), about 0.1 s total.
+    /// Moves in 10 steps of 0.1, about 0.1 s total, then sets the item on End.
     /// </summary>
     IEnumerator LerpTime(GameObject obj,Vector3 Start,Vector3 End)
     {
@@ -350,6 +355,7 @@ public class ISO_Holdables : MonoBehaviour,IPointerDownHandler, IPointerUpHandle
         
 
         } while (time < 1);
+        obj.transform.position = End;
         yield return null;
     }
 

@@ -34,9 +34,7 @@ public class ISO_StateSwitch : MonoBehaviour,IPointerDownHandler, IPointerUpHand
         {
             if(transform.GetChild(i).gameObject.tag=="State")
             {
-                // Insert at the child index assumes every earlier child is tagged State, or the
-                // index exceeds the list size.
-                State.Insert(i, transform.GetChild(i).gameObject);
+                State.Add(transform.GetChild(i).gameObject);
             }
         }
 

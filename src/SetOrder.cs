@@ -25,6 +25,7 @@ public class SetOrder : MonoBehaviour
                 if (col.gameObject.layer == LayerMask.NameToLayer("zspace") && col.gameObject.transform.parent.GetComponent<ISO_Character>().isClicked == true)
                 {
                     col.gameObject.transform.parent.GetComponent<ISO_Character>().istouchingset = true;
+                    origpos = col.transform.parent.transform.position;
                 }
             }
             // A parent carrying both components gets both branches applied.
@@ -32,6 +33,7 @@ public class SetOrder : MonoBehaviour
                 if (col.gameObject.layer == LayerMask.NameToLayer("zspace") && col.gameObject.transform.parent.GetComponent<ISO_Holdables>().isClicked == true)
                 {
                     col.gameObject.transform.parent.GetComponent<ISO_Holdables>().istouchingset = true;
+                    origpos = col.transform.parent.transform.position;
                 }
             }
         }
@@ -45,9 +47,6 @@ public class SetOrder : MonoBehaviour
                 if (col.gameObject.layer == LayerMask.NameToLayer("zspace") && col.gameObject.transform.parent.GetComponent<ISO_Character>().isClicked == true)
                 {
                     col.gameObject.transform.parent.GetComponent<ISO_Character>().istouchingset = true;
-                    // This is overwritten on every overlapping frame, so exit restores the z from
-                    // the last Stay frame, not the z from before contact.
-                    origpos = col.transform.parent.transform.position;
                     // Setting it 0.01 below this object's parent z puts the dragged item just in
                     // front. For example, a parent z of 3.2 gives a ZValue of 3.19.
                     col.gameObject.transform.parent.GetComponent<ISO_Character>().ZValue = transform.parent.position.z - 0.01f;
@@ -59,7 +58,6 @@ public class SetOrder : MonoBehaviour
                 if (col.gameObject.layer == LayerMask.NameToLayer("zspace") && col.gameObject.transform.parent.GetComponent<ISO_Holdables>().isClicked == true)
                 {
                     col.gameObject.transform.parent.GetComponent<ISO_Holdables>().istouchingset = true;
-                    origpos = col.transform.parent.transform.position;
                     col.gameObject.transform.parent.GetComponent<ISO_Holdables>().ZValue = transform.parent.position.z - 0.01f;
                     Debug.Log("Setting value: " + transform.parent.position.z);
                 }

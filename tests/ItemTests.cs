@@ -47,6 +47,11 @@ public class ClothesTests
 	{
 		Play.MainGame();
 		ISO_Character girl = Play.Find("Girl").GetComponent<ISO_Character>();
+		Play.Drag("Crown", new Vector2(-5.1f, 3.5f));
+		Play.Hold("Crown", new Vector2(-5.1f, 3.5f));
+		Assert.Equal(3.5f, Play.World("Crown").y, 1);
+		EngineHost.Release();
+		EngineHost.Run(1);
 		Play.Drag("Crown", new Vector2(3, 0));
 		Assert.Same(Play.Child("Crown", "HeadStand").GetComponent<SpriteRenderer>().sprite, girl.Stand_HeadG.GetComponent<SpriteRenderer>().sprite);
 		Assert.False(Play.Find("Crown").activeSelf);
@@ -161,12 +166,17 @@ public class FoodTests
 		Assert.Equal(Play.Find("Soup(Clone)"), girl.FrontHandObj);
 		Play.Drag("Soup(Clone)", new Vector2(4, -3));
 		Assert.False(girl.isHoldF);
+		Play.Drag("Soup(Clone)", new Vector2(4, 1.6f));
+		EngineHost.Run(1);
+		Assert.InRange(Play.World("Soup(Clone)").y, 0.9f, 1.3f);
 	}
 
 	[Fact]
 	public void FoodDroppedOnTheWallFalls()
 	{
 		Play.MainGame();
+		Play.Drag("Cup", Play.World("Dispenser"));
+		EngineHost.Run(0.5f);
 		Play.Drag("Cup", new Vector2(-3.5f, 1.6f));
 		EngineHost.Run(1);
 		Assert.InRange(Play.World("Cup").y, 0.9f, 1.3f);
@@ -230,11 +240,36 @@ public class HoldTests
 	}
 
 	[Fact]
+	public void AnItemGoneFromAHandZoneLeavesTheItemsHeldThereHeld()
+	{
+		Play.MainGame();
+		DragDrop boy = Play.Find("Boy").GetComponent<DragDrop>();
+		ISO_Character girl = Play.Find("Girl").GetComponent<ISO_Character>();
+		Play.Drag("Book", Play.World("BHP"));
+		Play.Drag("Girl", new Vector2(1.9f, -2.4f), 1);
+		Play.Drag("Teddy", Play.World("FrontHold"));
+		Play.Drag("Boy", new Vector2(-0.3f, -2.4f), 1);
+		Play.Tap(new Vector2(5.7f, -3.1f));
+		EngineHost.Run(0.5f);
+		Play.Drag("Cookie(Clone)", new Vector2(0.8f, -1.3f));
+		EngineHost.Run(0.2f);
+		Assert.Null(Play.Find("Cookie(Clone)"));
+		Assert.True(boy.isHoldF);
+		Assert.Same(boy.ArmFrontHold, boy.Stand_FrontArm.GetComponent<SpriteRenderer>().sprite);
+		Assert.True(girl.isHoldB);
+		Assert.Same(girl.ArmBackHold, girl.Stand_BackArm.GetComponent<SpriteRenderer>().sprite);
+	}
+
+	[Fact]
 	public void ItemsDroppedOnTheWallFall()
 	{
 		Play.MainGame();
+		Play.Drag("Teddy", Play.World("FrontHold"));
+		Play.Drag("Teddy", new Vector2(-1, 1.6f));
+		Play.Drag("Book", Play.World("FHP"));
 		Play.Drag("Book", new Vector2(0.5f, 1.6f));
 		EngineHost.Run(1);
+		Assert.InRange(Play.World("Teddy").y, 0.9f, 1.3f);
 		Assert.InRange(Play.World("Book").y, 0.9f, 1.3f);
 	}
 }

@@ -67,6 +67,20 @@ public class TapTests
 		EngineHost.Run(0.6f);
 		Assert.True(Play.Child("Toy", "Idle").activeSelf);
 		Assert.False(Play.Child("Toy", "Squeak").activeSelf);
+
+		GameObject fan = new GameObject("Fan");
+		fan.transform.position = new Vector3(5, 2.5f, 0);
+		fan.AddComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.8f);
+		new GameObject("Shadow").transform.SetParent(fan.transform);
+		GameObject still = new GameObject("Still") { tag = "State" }, spinning = new GameObject("Spinning") { tag = "State" };
+		still.transform.SetParent(fan.transform);
+		spinning.transform.SetParent(fan.transform);
+		spinning.SetActive(false);
+		fan.AddComponent<ISO_StateSwitch>();
+		EngineHost.Step();
+		Play.Tap("Fan");
+		Assert.True(spinning.activeSelf);
+		Assert.False(still.activeSelf);
 	}
 
 	[Fact]
