@@ -246,8 +246,9 @@ public class HoldTests
 		DragDrop boy = Play.Find("Boy").GetComponent<DragDrop>();
 		ISO_Character girl = Play.Find("Girl").GetComponent<ISO_Character>();
 		Play.Drag("Book", Play.World("BHP"));
-		Play.Drag("Girl", new Vector2(1.9f, -2.4f), 1);
 		Play.Drag("Teddy", Play.World("FrontHold"));
+		EngineHost.Run(0.2f);
+		Play.Drag("Girl", new Vector2(1.9f, -2.4f), 1);
 		Play.Drag("Boy", new Vector2(-0.3f, -2.4f), 1);
 		Play.Tap(new Vector2(5.7f, -3.1f));
 		EngineHost.Run(0.5f);
