@@ -141,7 +141,7 @@ public static class Scenes
 		// Furniture: a seat facing left, one facing right, a bed.
 		Seat("Stool", -2.8f, -1.6f, 1.2f, "SittingPlace", "Left").With<ZOrder>();
 		Obj("ZSet", Seat("Couch", -1, -1.6f, 1.6f, "SittingPlace", "Right")).Box(1.6f, 0.8f, true).With<SetOrder>();
-		Obj("Symbol 4", Seat("Bed", -5, -1.6f, 2, "SleepingPlace", "Left").With<issanew>(), 0, 0.3f).Art(2, 0.6f);
+		Obj("Symbol 4", Seat("Bed", -5, -1.6f, 2, "SleepingPlace", "Left").With<ISO_ZOrder>(), 0, 0.3f).Art(2, 0.6f);
 
 		// The DragDrop character, with the clothes it wears and the Null pieces.
 		GameObject headNull = Movable<DragDropClothes>(Clothes("NullHat", -5.9f, -2.5f, "NullHead"));

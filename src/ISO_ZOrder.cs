@@ -4,7 +4,7 @@ using UnityEngine;
 /// Sets z from the sprite's position for isometric depth sorting: a lower y (and lower x unless
 /// flip is set) gives a smaller z, which draws nearer the camera.
 /// </summary>
-public class issanew : MonoBehaviour
+public class ISO_ZOrder : MonoBehaviour
 {
     [Range(-10f, 10f)]
     public float m_floorHeight;
