@@ -728,7 +728,7 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 	{
 		// Only the pointer that began the drag moves the character; Update reads dragPos.
 		if(pointerEventData.pointerId == pointID) {
-			dragPos = (Vector2) pointerEventData.position;
+			dragPos = pointerEventData.position;
 		}
 
 	}

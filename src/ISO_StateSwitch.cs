@@ -74,7 +74,7 @@ public class ISO_StateSwitch : MonoBehaviour,IPointerDownHandler, IPointerUpHand
 
         // Same tap test as the holdables: under 0.25 s and under 15 pixels.
         if (((Time.frameCount - initcount) * Time.deltaTime) < 0.25f
-            && Vector2.Distance((Vector2)Input.mousePosition, initpos) < 15f)
+            && Vector2.Distance(Input.mousePosition, initpos) < 15f)
         {
             switch (Animation_Type)
             {
