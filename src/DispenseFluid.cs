@@ -36,8 +36,7 @@ public class DispenseFluid: MonoBehaviour
 	/// </summary>
 	public void PlaceInMe(GameObject placer){
 		
-		IEnumerator corout = LerpTime (placer, placer.transform.position, PlaceInside.transform.position );
-				StartCoroutine (corout);
+		StartCoroutine (LerpTime (placer, placer.transform.position, PlaceInside.transform.position ));
 
 	}
 

@@ -132,8 +132,6 @@ public class DragDropClothes : MonoBehaviour, IPointerDownHandler, IPointerUpHan
         }
 
         if (isClicked) {
-            Vector3 convertScreenToWorldDragPos             = Camera.main.ScreenToWorldPoint(dragPos);
-
             // The item is drawn 120 pixels above the touch so the finger does not hide it.
             Vector3 pos                                     = new Vector3(dragPos.x, dragPos.y + 120f, Camera.main.nearClipPlane);
             Vector3 worldPos                                = Camera.main.ScreenToWorldPoint(pos) + offset;

@@ -190,8 +190,7 @@ public class DragDropFood : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
                         eatinganim = hits[i].collider.gameObject.transform.GetChild(0).gameObject;
                         eatinganim.SetActive(true);
 
-                        IEnumerator temp = turnoffanim(eatinganim);
-                        StartCoroutine(temp);
+                        StartCoroutine(turnoffanim(eatinganim));
 
 
                         GetComponent<SpriteRenderer>().enabled = false;
@@ -246,8 +245,7 @@ public class DragDropFood : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
                             hit2[q].gameObject.transform.parent.transform.parent.GetComponent<DragDrop>().isHoldF      = true;
                             hit2[q].gameObject.transform.parent.transform.parent.GetComponent<DragDrop>().isHoldReady  = false;
                             currchar = hit2[q].gameObject.transform.parent.transform.parent.gameObject;
-                            IEnumerator temp1 = LerpTime(gameObject, transform.position, hit2[q].transform.position);
-                            StartCoroutine(temp1);
+                            StartCoroutine(LerpTime(gameObject, transform.position, hit2[q].transform.position));
                             // Parenting to the hand makes the item follow the character; it is
                             // undone on the next press.
                             transform.SetParent(hit2[q].transform);
@@ -263,8 +261,7 @@ public class DragDropFood : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
                             hit2[q].gameObject.transform.parent.transform.parent.GetComponent<DragDrop>().isHoldB      = true;
                             hit2[q].gameObject.transform.parent.transform.parent.GetComponent<DragDrop>().isHoldReady  = false;
                             currchar = hit2[q].gameObject.transform.parent.transform.parent.gameObject;
-                            IEnumerator temp2 = LerpTime(gameObject, transform.position, hit2[q].gameObject.transform.position);
-                            StartCoroutine(temp2);
+                            StartCoroutine(LerpTime(gameObject, transform.position, hit2[q].gameObject.transform.position));
                             transform.SetParent(hit2[q].transform);
                             isHeldBack = true;
                             break;
@@ -335,8 +332,6 @@ public class DragDropFood : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
         // Skips following while there is no main camera.
         if (isClicked && Camera.main)
         {
-            Vector3 convertScreenToWorldDragPos     = Camera.main.ScreenToWorldPoint(dragPos);
-
             // touchoffset is 0 until addoffset raises it, so a new drag starts without the 120
             // pixel lift.
             Vector3 pos                             = new Vector3(dragPos.x, dragPos.y + touchoffset, Camera.main.nearClipPlane);

@@ -160,8 +160,7 @@ public class DragDropItemsNonHold : MonoBehaviour, IPointerDownHandler, IPointer
                             hit2[q].gameObject.transform.parent.transform.parent.GetComponent<DragDrop>().isHoldF = true;
                             hit2[q].gameObject.transform.parent.transform.parent.GetComponent<DragDrop>().isHoldReady = false;
                             currchar = hit2[q].gameObject.transform.parent.transform.parent.gameObject;
-                            IEnumerator temp1 = LerpTime(gameObject, transform.position, hit2[q].transform.position);
-                            StartCoroutine(temp1);
+                            StartCoroutine(LerpTime(gameObject, transform.position, hit2[q].transform.position));
                             transform.SetParent(hit2[q].transform);
                             isHeldFront = true;
                             break;
@@ -182,8 +181,7 @@ public class DragDropItemsNonHold : MonoBehaviour, IPointerDownHandler, IPointer
                             hit2[q].gameObject.transform.parent.transform.parent.GetComponent<DragDrop>().isHoldB = true;
                             hit2[q].gameObject.transform.parent.transform.parent.GetComponent<DragDrop>().isHoldReady = false;
                             currchar = hit2[q].gameObject.transform.parent.transform.parent.gameObject;
-                            IEnumerator temp2 = LerpTime(gameObject, transform.position, hit2[q].gameObject.transform.position);
-                            StartCoroutine(temp2);
+                            StartCoroutine(LerpTime(gameObject, transform.position, hit2[q].gameObject.transform.position));
                             transform.SetParent(hit2[q].transform);
                             isHeldBack = true;
                             break;
@@ -245,8 +243,6 @@ public class DragDropItemsNonHold : MonoBehaviour, IPointerDownHandler, IPointer
         }
 
         if (isClicked) {
-            Vector3 convertScreenToWorldDragPos     = Camera.main.ScreenToWorldPoint(dragPos);
-
             // The lift is added in screen pixels before converting, so its size in world units
             // depends on the camera.
             Vector3 pos                             = new Vector3(dragPos.x, dragPos.y + touchoffset, Camera.main.nearClipPlane);

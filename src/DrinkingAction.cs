@@ -55,8 +55,7 @@ public class DrinkingAction : MonoBehaviour
                 // Stop the timer first so switchToEmpty cannot fire on a drink that is already
                 // back to Filled.
                 StopCoroutine(coro);
-                IEnumerator f = droptofeet(drink);
-                StartCoroutine(f);
+                StartCoroutine(droptofeet(drink));
                 
             }
 
@@ -80,8 +79,7 @@ public class DrinkingAction : MonoBehaviour
                     StopCoroutine(coro);
                 }
                 switchToDrink(col.gameObject);
-                IEnumerator drinkRoutine = drinkfull(col.gameObject);
-                coro = StartCoroutine(drinkRoutine);
+                coro = StartCoroutine(drinkfull(col.gameObject));
                 drink = col.gameObject;
                 isDrinking = true;
             }

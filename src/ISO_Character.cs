@@ -1016,8 +1016,6 @@ public class ISO_Character : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
 
 		if (isClicked)
 		{
-			Vector3 temp = Camera.main.ScreenToWorldPoint(dragPos);
-
 			if (!istouchingset)
 			{
 				sto.SetZValueBasedOnY();

@@ -135,8 +135,6 @@ public class ISO_Clothes : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
             this.transform.position = Vector3.Lerp(this.transform.position, new Vector3(this.transform.position.x, this.transform.position.y - 1, this.transform.position.z), 0.3f);
         if (isClicked)
         {
-            Vector3 zz =  Camera.main.ScreenToWorldPoint(dragPos);
-
             // The 120-pixel lift keeps the item above the finger so it stays visible while
             // dragged.
             Vector3 curScreenPoint = new Vector3(dragPos.x, dragPos.y + 120, Camera.main.nearClipPlane);

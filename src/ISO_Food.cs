@@ -224,8 +224,7 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
                         eatinganim = hit[i].collider.gameObject.transform.GetChild(0).gameObject;
 
                         eatinganim.SetActive(true);
-                        IEnumerator a = turnoffanim(eatinganim);
-                        StartCoroutine(a);
+                        StartCoroutine(turnoffanim(eatinganim));
 
                         this.GetComponent<SpriteRenderer>().enabled = false;
                         // The hidden item cannot be picked up and eaten a second time.
@@ -290,8 +289,7 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
                                 hit2[i].gameObject.transform.parent.transform.parent.GetComponent<ISO_Character>().isHoldF = true;
                                 hit2[i].gameObject.transform.parent.transform.parent.GetComponent<ISO_Character>().isHoldReady = false;
                                 currchar = hit2[i].gameObject.transform.parent.transform.parent.gameObject;
-                                IEnumerator a = LerpTime(this.gameObject, this.transform.position, hit2[i].transform.position);
-                                StartCoroutine(a);
+                                StartCoroutine(LerpTime(this.gameObject, this.transform.position, hit2[i].transform.position));
                                 // Parenting to the hand makes the item follow the character.
                                 // LerpTime also snaps it onto the hand.
                                 this.transform.SetParent(hit2[i].transform);
@@ -316,8 +314,7 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
                                 hit2[i].gameObject.transform.parent.transform.parent.GetComponent<ISO_Character>().isHoldB = true;
                                 hit2[i].gameObject.transform.parent.transform.parent.GetComponent<ISO_Character>().isHoldReady = false;
                                 currchar = hit2[i].gameObject.transform.parent.transform.parent.gameObject;
-                                IEnumerator a = LerpTime(this.gameObject, this.transform.position, hit2[i].gameObject.transform.position);
-                                StartCoroutine(a);
+                                StartCoroutine(LerpTime(this.gameObject, this.transform.position, hit2[i].gameObject.transform.position));
                                 this.transform.SetParent(hit2[i].transform);
 
                                 isHeldBack = true;
@@ -418,8 +415,6 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
             this.transform.position = Vector3.Lerp(this.transform.position, new Vector3(this.transform.position.x, this.transform.position.y - 1, this.transform.position.z), 0.3f);
         if (isClicked && Camera.main)
         {
-            Vector3 zz = Camera.main.ScreenToWorldPoint(dragPos);
-
             // touchoffset is 0 until addoffset sets 120, so the lift follows the tap/drag delay.
             Vector3 curScreenPoint = new Vector3(dragPos.x, dragPos.y + touchoffset, Camera.main.nearClipPlane);
             

@@ -254,8 +254,7 @@ public class ISO_Holdables : MonoBehaviour,IPointerDownHandler, IPointerUpHandle
                             hit2[i].gameObject.transform.parent.parent.GetComponent<ISO_Character>().isHoldF = true;
                             hit2[i].gameObject.transform.parent.parent.GetComponent<ISO_Character>().isHoldReady = false;
                             currchar = hit2[i].gameObject.transform.parent.parent.gameObject;
-                            IEnumerator coroutine = LerpTime(gameObject, transform.position, hit2[i].transform.position);
-                            StartCoroutine(coroutine);
+                            StartCoroutine(LerpTime(gameObject, transform.position, hit2[i].transform.position));
                             // Parenting makes the item move with the character, and an occupied
                             // zone (childCount > 0) rejects other items.
                             this.transform.SetParent(hit2[i].transform);
@@ -280,8 +279,7 @@ public class ISO_Holdables : MonoBehaviour,IPointerDownHandler, IPointerUpHandle
                             hit2[i].gameObject.transform.parent.parent.GetComponent<ISO_Character>().isHoldB = true;
                             hit2[i].gameObject.transform.parent.parent.GetComponent<ISO_Character>().isHoldReady = false;
                             currchar = hit2[i].gameObject.transform.parent.parent.gameObject;
-                            IEnumerator coroutine = LerpTime(gameObject, transform.position, hit2[i].gameObject.transform.position);
-                            StartCoroutine(coroutine);
+                            StartCoroutine(LerpTime(gameObject, transform.position, hit2[i].gameObject.transform.position));
                             this.transform.SetParent(hit2[i].transform);
                             isHeldBack = true;
                             break;
@@ -372,8 +370,6 @@ public class ISO_Holdables : MonoBehaviour,IPointerDownHandler, IPointerUpHandle
 
         if (isClicked) //drag
         {
-            Vector3 curScreenPoint = Camera.main.ScreenToWorldPoint(dragPos);
-
             //default z depth is set as the topmost object
             if (!istouchingset)
             { 

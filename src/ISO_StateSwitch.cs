@@ -150,9 +150,8 @@ public class ISO_StateSwitch : MonoBehaviour,IPointerDownHandler, IPointerUpHand
                                 // On/off states come in threes: a transition state shown for its
                                 // clip length, then the resting state. The collider is off until
                                 // activatethis turns it back on, blocking taps mid-animation.
-                                IEnumerator coroutine = activatethis(State[1], State[0], OffSwitchTiming);
                                 GetComponent<BoxCollider2D>().enabled = false;
-                                StartCoroutine(coroutine);
+                                StartCoroutine(activatethis(State[1], State[0], OffSwitchTiming));
                                 break;
                             }
 
@@ -168,9 +167,8 @@ public class ISO_StateSwitch : MonoBehaviour,IPointerDownHandler, IPointerUpHand
 
                                 // Needs two states after i, so the active state must never be one
                                 // of the last two.
-                                IEnumerator coroutine = activatethis(State[i + 2], State[i + 1], OnSwitchTiming);
                                 GetComponent<BoxCollider2D>().enabled = false;
-                                StartCoroutine(coroutine);
+                                StartCoroutine(activatethis(State[i + 2], State[i + 1], OnSwitchTiming));
                                 break;
                             }
 
@@ -187,10 +185,8 @@ public class ISO_StateSwitch : MonoBehaviour,IPointerDownHandler, IPointerUpHand
 
 
                     // Shows state 1 for TapReturnTiming, then returns to state 0.
-                    IEnumerator coroutine2 = activatethis(State[0], State[1], TapReturnTiming);
-
                     GetComponent<BoxCollider2D>().enabled = false;
-                    StartCoroutine(coroutine2);
+                    StartCoroutine(activatethis(State[0], State[1], TapReturnTiming));
 
 
                     break;

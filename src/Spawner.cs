@@ -37,7 +37,7 @@ public class Spawner : MonoBehaviour,  IPointerDownHandler, IPointerUpHandler
 }
 
 // 2 poptofloor digunakan ketika menggunakan Orientation PopOut dan akan di jalankan di function spawnItem
-System.Collections.IEnumerator poptofloor(GameObject dropthis) {
+IEnumerator poptofloor(GameObject dropthis) {
     // mengatur timer awal
     float y = 0;
     // mengatur random value
@@ -60,7 +60,7 @@ System.Collections.IEnumerator poptofloor(GameObject dropthis) {
 }
 
 // 3 droptofloorrand digunakan ketika menggunakan Orientation FallDownRandom dan akan di jalankan di function spawnItem
-System.Collections.IEnumerator droptofloorrand(GameObject dropthis) {
+IEnumerator droptofloorrand(GameObject dropthis) {
     // mengatur timer awal
     float y = 0;
     // mengatur random value
@@ -79,7 +79,7 @@ System.Collections.IEnumerator droptofloorrand(GameObject dropthis) {
 }
 
 // 4 droptofloordir digunakan ketika menggunakan Orientation FallDownStraight dan akan di jalankan di function spawnItem
-System.Collections.IEnumerator droptofloordir(GameObject dropthis) {
+IEnumerator droptofloordir(GameObject dropthis) {
     // mengatur timer awal
     float y = 0;
     // pos adalah variable yang di buat untuk mengatur posisi dropthis
@@ -119,28 +119,25 @@ void spawnItem()
             // jika orientation yang di pilih PopOut maka
             case Orientation.PopOut:
                 // panggil function poptofloor dan masukan item untuk kita isi di function poptofloor lalu di function poptofloor di masukan menjadi variable dropthis yang pertama di situ ada do while dan ada interpolation di function poptofloor, dan kita juga panggil lagi variable
-                System.Collections.IEnumerator result = poptofloor(item);
                 // PopOut shifts x by ±0.2 plus ±0.3 to 0.55, and y by ±0.3 plus ±0.3 to 0.6. The
                 // second sign is re-rolled on every step.
-                base.StartCoroutine(result);
+                StartCoroutine(poptofloor(item));
                 break;
 
             // jika orientation yang di pilih FallDownRandom maka
             case Orientation.FallDownRandom:
                 // panggil function droptofloorrand dan masukan item untuk kita isi di function droptofloorrand lalu di function droptofloorrand di masukan menjadi variable dropthis yang pertama di situ ada do while dan ada interpolation di function droptofloorrand, dan kita juga panggil lagi variable
 
-                System.Collections.IEnumerator result2 = droptofloorrand(item);
                 // FallDownRandom aims 0.6 below the current position. It adds one x drift between
                 // -0.3 and 0.3, chosen at the start.
-                base.StartCoroutine(result2);
+                StartCoroutine(droptofloorrand(item));
                 break;
 
             // jika orientation yang di pilih FallDownStraight maka
             case Orientation.FallDownStraight:
                 // panggil function droptofloordir dan masukan item untuk kita isi di function droptofloordir lalu di function droptofloordir di masukan menjadi variable dropthis yang pertama di situ ada do while dan ada interpolation di function droptofloordir, dan kita juga panggil lagi variable
-                System.Collections.IEnumerator result3 = droptofloordir(item);
                 // FallDownStraight aims 0.6 below the current position with no sideways shift.
-                base.StartCoroutine(result3);
+                StartCoroutine(droptofloordir(item));
                 break;
         }
 

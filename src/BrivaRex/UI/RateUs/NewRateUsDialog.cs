@@ -102,16 +102,14 @@ namespace BrivaRex.UI.RateUs
 		}
 		public void SetRatingStars (Color color)
 		{
-			int countStar = 0;
 			foreach (var star in stars) {
 				star.onClick.AddListener (() => {
-					countStar = stars.IndexOf (star);
-					countStars = countStar;
+					countStars = stars.IndexOf (star);
 					color.a = 1f;
 					okButton.enabled = true;
 					okButton.image.color = color;
 					for (int i = 0; i < stars.Count; i++) {
-						if (i <= countStar) {
+						if (i <= countStars) {
 							stars [i].image.sprite = selectedStarImage;
 						} else {
 							stars [i].image.sprite = unSelectedStarImage;
