@@ -28,10 +28,10 @@ public class CamManager : MonoBehaviour {
 	public bool sendflurry;
 
 
-	Coroutine coro1;
-	Coroutine coro2;
-	Coroutine coro3;
-	Coroutine coro4;
+	Coroutine coroLeft;
+	Coroutine coroRight;
+	Coroutine coroBot;
+	Coroutine coroTop;
 	public GameObject clickedobj;
 	public bool moveLeft;
 	public bool moveRight;
@@ -50,7 +50,7 @@ public class CamManager : MonoBehaviour {
 		checkXRight  = false;
 		checkYTop  = false;
 		checkYBot = false;
-		foreach (Coroutine coro in new[] { coro1, coro2, coro3, coro4 }) if (coro != null) StopCoroutine(coro);
+		foreach (Coroutine coro in new[] { coroLeft, coroRight, coroBot, coroTop }) if (coro != null) StopCoroutine(coro);
 	}
 
 
@@ -155,7 +155,7 @@ public class CamManager : MonoBehaviour {
 			if(GetComponent<Camera>().WorldToViewportPoint(clickedobj.transform.position).x <= 0.2f && checkLeft){
 				checkLeft = false;
 				checkXLeft = true;
-				coro1 = StartCoroutine(IMoveLeft());
+				coroLeft = StartCoroutine(IMoveLeft());
 			}
 			// The inner band (0.2, 0.8) on x, and (0.3, 0.7) on y below, cancels a pending or
 			// active scroll. The check flags keep StopCoroutine from being called on a coroutine
@@ -165,7 +165,7 @@ public class CamManager : MonoBehaviour {
 					checkXLeft = false;
 					checkLeft = true;
 					moveLeft = false;
-					StopCoroutine(coro1);
+					StopCoroutine(coroLeft);
 				}
 			}
 
@@ -174,25 +174,25 @@ public class CamManager : MonoBehaviour {
 					checkXRight = false;
 					checkRight = true;
 					moveRight = false;
-					StopCoroutine(coro2);
+					StopCoroutine(coroRight);
 				}
 			}
 			if(GetComponent<Camera>().WorldToViewportPoint(clickedobj.transform.position).x >= 0.8f && checkRight){
 				checkRight = false;
 				checkXRight = true;
-				coro2 = StartCoroutine(IMoveRight());
+				coroRight = StartCoroutine(IMoveRight());
 			}
 			if(GetComponent<Camera>().WorldToViewportPoint(clickedobj.transform.position).y <= 0.3f && checkBot){
 				checkBot = false;
 				checkYBot = true;
-				coro3 = StartCoroutine(IMoveBot());
+				coroBot = StartCoroutine(IMoveBot());
 			}
 			if(GetComponent<Camera>().WorldToViewportPoint(clickedobj.transform.position).y > 0.3f ){
 				if(GetComponent<Camera>().WorldToViewportPoint(clickedobj.transform.position).y < 0.7f && checkYBot){
 					checkYBot = false;
 					checkBot = true;
 					moveBot = false;
-					StopCoroutine(coro3);
+					StopCoroutine(coroBot);
 				}
 			}
 
@@ -201,14 +201,14 @@ public class CamManager : MonoBehaviour {
 					checkYTop = false;
 					checkTop = true;
 					moveTop = false;
-					StopCoroutine(coro4);
+					StopCoroutine(coroTop);
 				}
 			}
 
 			if(GetComponent<Camera>().WorldToViewportPoint(clickedobj.transform.position ).y >= 0.7f && checkTop){
 				checkTop = false;
 				checkYTop = true;
-				coro4 = StartCoroutine(IMoveTop());
+				coroTop = StartCoroutine(IMoveTop());
 			}
 		
 

@@ -14,10 +14,10 @@ public class ISO_CamManager : MonoBehaviour
     public bool checkXRight;
     public bool checkYBot;
     public bool checkYTop;
-    private Coroutine coro1;
-    private Coroutine coro2;
-    private Coroutine coro3;
-    private Coroutine coro4;
+    private Coroutine coroLeft;
+    private Coroutine coroRight;
+    private Coroutine coroBot;
+    private Coroutine coroTop;
     public GameObject clickedobj;
     public float orthoZoomSpeed = 0.1f;
     public float speed = 0.02f;
@@ -48,7 +48,7 @@ public class ISO_CamManager : MonoBehaviour
         checkXRight = false;
         checkYTop = false;
         checkYBot = false;
-        foreach (Coroutine coro in new[] { coro1, coro2, coro3, coro4 }) if (coro != null) StopCoroutine(coro);
+        foreach (Coroutine coro in new[] { coroLeft, coroRight, coroBot, coroTop }) if (coro != null) StopCoroutine(coro);
     }
 
 
@@ -199,7 +199,7 @@ public class ISO_CamManager : MonoBehaviour
                 {
                     checkLeft = false;
                     checkXLeft = true;
-                    coro1 = StartCoroutine(IMoveLeft());
+                    coroLeft = StartCoroutine(IMoveLeft());
                 }
             }
 
@@ -208,14 +208,14 @@ public class ISO_CamManager : MonoBehaviour
                 if (GetComponent<Camera>().WorldToViewportPoint(clickedobj.transform.position).x < 0.8f)
                 {
                     // checkXLeft shows that a left pan is pending or running. StopCoroutine is
-                    // only called when this flag is set, so coro1 has already been assigned at
+                    // only called when this flag is set, so coroLeft has already been assigned at
                     // that point.
                     if (checkXLeft == true)
                     {
                         checkXLeft = false;
                         checkLeft = true;
                         moveLeft = false;
-                        StopCoroutine(coro1);
+                        StopCoroutine(coroLeft);
                     }
                 }
             }
@@ -229,7 +229,7 @@ public class ISO_CamManager : MonoBehaviour
                         checkXRight = false;
                         checkRight = true;
                         moveRight = false;
-                        StopCoroutine(coro2);
+                        StopCoroutine(coroRight);
                     }
                 }
             }
@@ -240,7 +240,7 @@ public class ISO_CamManager : MonoBehaviour
                 {
                     checkRight = false;
                     checkXRight = true;
-                    coro2 = StartCoroutine(IMoveRight());
+                    coroRight = StartCoroutine(IMoveRight());
                 }
             }
 
@@ -252,7 +252,7 @@ public class ISO_CamManager : MonoBehaviour
                 {
                     checkBot = false;
                     checkYBot = true;
-                    coro3 = StartCoroutine(IMoveBot());
+                    coroBot = StartCoroutine(IMoveBot());
                 }
             }
 
@@ -265,7 +265,7 @@ public class ISO_CamManager : MonoBehaviour
                         checkYBot = false;
                         checkBot = true;
                         moveBot = false;
-                        StopCoroutine(coro3);
+                        StopCoroutine(coroBot);
                     }
                 }
             }
@@ -279,7 +279,7 @@ public class ISO_CamManager : MonoBehaviour
                         checkYTop = false;
                         checkTop = true;
                         moveTop = false;
-                        StopCoroutine(coro4);
+                        StopCoroutine(coroTop);
                     }
                 }
             }
@@ -290,7 +290,7 @@ public class ISO_CamManager : MonoBehaviour
                 {
                     checkTop = false;
                     checkYTop = true;
-                    coro4 = StartCoroutine(IMoveTop());
+                    coroTop = StartCoroutine(IMoveTop());
                 }
             }
 
