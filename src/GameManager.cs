@@ -177,7 +177,7 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// True only when no item is held.
     /// </summary>
-    public bool AnyClicks()
+    public bool NothingHeld()
     {
         if(checkpoint.Count == 0)
         {

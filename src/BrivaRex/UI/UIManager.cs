@@ -30,7 +30,7 @@ namespace BrivaRex.UI
 
         public void ShowRateUsDialog (Action<bool> handler, bool requestNative = false)
         {
-            LovingTheGame.Instance.GetHandler (handler);
+            LovingTheGame.Instance.SetHandler (handler);
         }
         
         public void showParentalDialog (int num1, int num2, Action<bool> handler)

@@ -43,7 +43,7 @@ namespace BrivaRex.UI.RateUs
 			{
 				if (count == 1 || count == 3)
 				{
-					if (GameManager.Instance.AnyClicks())
+					if (GameManager.Instance.NothingHeld())
 					{
 						count = 0;
 						PlayerPrefs.SetString(LOVING_THE_GAME, LOVING_THE_GAME);
@@ -98,7 +98,7 @@ namespace BrivaRex.UI.RateUs
 			textComponent [1].text = later;
 		}
 		Action<bool> handler;
-		public void GetHandler(Action<bool> handler)
+		public void SetHandler(Action<bool> handler)
 		{
 			this.handler = handler;
 		}
