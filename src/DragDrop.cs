@@ -79,7 +79,7 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 
 	public Touch touch;
 	public GameObject currchar;
-	private Vector3 temp;
+	private Vector3 currcharpos;
 	public GameObject outside;
 	private bool sleeping = false;
 	public GameObject maincam;
@@ -174,7 +174,7 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 	    currchar = a;
 	    // The old position is stored so SetOffChar can restore it on the next pickup; a second
 	    // call before then overwrites the stored value.
-	    temp = a.transform.position;
+	    currcharpos = a.transform.position;
 	    // The object is placed 0.01 units nearer the camera than the sleep sprite so it draws over
 	    // the character.
 	    a.transform.position = new Vector3(a.transform.position.x,a.transform.position.y, Sleep.transform.position.z-0.01f);
@@ -182,7 +182,7 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 	
 	public void SetOffChar(GameObject a)
 	{
-		a.transform.position = temp;
+		a.transform.position = currcharpos;
 	}
 	
 	IEnumerator droptofeet(GameObject dropthis)

@@ -27,19 +27,19 @@ public class DrinkingAction : MonoBehaviour
     /// </summary>
     IEnumerator droptofeet(GameObject dropthis)
     {
-        float target = 0;
+        float timer = 0;
         float randval = Random.Range(-0.3f, 0.3f);
         Vector2 pos = dropthis.transform.position;
         do
         {
             // The end point is rebuilt from the current position each step, so the motion
             // compounds and the final drop does not equal the 0.6 offset exactly.
-            dropthis.transform.position = Vector2.Lerp(pos, new Vector2(dropthis.transform.position.x + randval, dropthis.transform.position.y - 0.6f), target);
-            target += 0.1f;
+            dropthis.transform.position = Vector2.Lerp(pos, new Vector2(dropthis.transform.position.x + randval, dropthis.transform.position.y - 0.6f), timer);
+            timer += 0.1f;
             yield return new WaitForSeconds(0.01f);
 
         }
-        while (target < 1);
+        while (timer < 1);
     }
     // Update is called once per frame
     void Update()

@@ -80,7 +80,7 @@ public class GameManager : MonoBehaviour
 
     private IEnumerator showToastCOR(string text, int duration)
     {
-        Color orginalColor = txt.color;
+        Color originalColor = txt.color;
 
         txt.text = text;
         txt.enabled = true;
@@ -100,7 +100,7 @@ public class GameManager : MonoBehaviour
         yield return fadeInAndOut(txt, false, 0.5f);
 
         txt.enabled = false;
-        txt.color = orginalColor;
+        txt.color = originalColor;
     }
 
     /// <summary>

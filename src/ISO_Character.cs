@@ -87,7 +87,7 @@ public class ISO_Character : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
 	public Touch touch;
 
 	[HideInInspector] public GameObject currchar;
-	private Vector3 temp;
+	private Vector3 currcharpos;
 	[HideInInspector] public GameObject OutsideBoundary;
 
 	bool sleeping = false;
@@ -155,54 +155,54 @@ public class ISO_Character : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
 	{
 		for (int i = 0; i < Stand.transform.childCount; ++i)
 		{
-			GameObject child2 = Stand.transform.GetChild(i).gameObject;
+			GameObject child = Stand.transform.GetChild(i).gameObject;
 
-			switch (child2.name)
+			switch (child.name)
 			{
 				case "H":
-					Stand_Head = child2;
+					Stand_Head = child;
 					break;
 
 				case "HG":
-					Stand_HeadG = child2;
+					Stand_HeadG = child;
 					break;
 
 				case "MG":
-					Stand_MaskG = child2;
+					Stand_MaskG = child;
 					break;
 
 				case "EG":
-					Stand_EyesG = child2;
+					Stand_EyesG = child;
 					break;
 
 				case "FA":
-					Stand_FrontArm = child2;
-					ArmFront = child2.GetComponent<SpriteRenderer>().sprite;
+					Stand_FrontArm = child;
+					ArmFront = child.GetComponent<SpriteRenderer>().sprite;
 					break;
 
 				case "BA":
-					Stand_BackArm = child2;
-					ArmBack = child2.GetComponent<SpriteRenderer>().sprite;
+					Stand_BackArm = child;
+					ArmBack = child.GetComponent<SpriteRenderer>().sprite;
 					break;
 
 				case "T":
-					Stand_Top = child2;
+					Stand_Top = child;
 					break;
 
 				case "P":
-					Stand_Pant = child2;
+					Stand_Pant = child;
 					break;
 
 				case "S":
-					Stand_Shoes = child2;
+					Stand_Shoes = child;
 					break;
 
 				case "FHP":
-					Stand_FHoldPos = child2;
+					Stand_FHoldPos = child;
 					break;
 
 				case "BHP":
-					Stand_BHoldPos = child2;
+					Stand_BHoldPos = child;
 					break;
 			}
 		}
@@ -212,56 +212,56 @@ public class ISO_Character : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
 	{
 		for (int i = 0; i < Sit.transform.childCount; ++i)
 		{
-			GameObject child2 = Sit.transform.GetChild(i).gameObject;
+			GameObject child = Sit.transform.GetChild(i).gameObject;
 
-			switch (child2.name)
+			switch (child.name)
 			{
 				case "H":
-					Sit_Head = child2;
+					Sit_Head = child;
 					break;
 
 				case "HG":
-					Sit_HeadG = child2;
+					Sit_HeadG = child;
 					break;
 
 				case "MG":
-					Sit_MaskG = child2;
+					Sit_MaskG = child;
 					break;
 
 				case "EG":
-					Sit_EyesG = child2;
+					Sit_EyesG = child;
 					break;
 
 				// Stand and Sit both write ArmFront and ArmBack; Sit runs second in Start, so its
 				// sprites win.
 				case "FA":
-					Sit_FrontArm = child2;
-					ArmFront = child2.GetComponent<SpriteRenderer>().sprite;
+					Sit_FrontArm = child;
+					ArmFront = child.GetComponent<SpriteRenderer>().sprite;
 					break;
 
 				case "BA":
-					Sit_BackArm = child2;
-					ArmBack = child2.GetComponent<SpriteRenderer>().sprite;
+					Sit_BackArm = child;
+					ArmBack = child.GetComponent<SpriteRenderer>().sprite;
 					break;
 
 				case "T":
-					Sit_Top = child2;
+					Sit_Top = child;
 					break;
 
 				case "P":
-					Sit_Pant = child2;
+					Sit_Pant = child;
 					break;
 
 				case "S":
-					Sit_Shoes = child2;
+					Sit_Shoes = child;
 					break;
 
 				case "FHP":
-					Sit_FHoldPos = child2;
+					Sit_FHoldPos = child;
 					break;
 
 				case "BHP":
-					Sit_BHoldPos = child2;
+					Sit_BHoldPos = child;
 					break;
 			}
 		}
@@ -271,44 +271,44 @@ public class ISO_Character : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
 	{
 		for (int i = 0; i < Sleep.transform.childCount; ++i)
 		{
-			GameObject child2 = Sleep.transform.GetChild(i).gameObject;
+			GameObject child = Sleep.transform.GetChild(i).gameObject;
 
-			switch (child2.name)
+			switch (child.name)
 			{
 				case "H":
-					Sleep_Head = child2;
+					Sleep_Head = child;
 					break;
 
 				case "HG":
-					Sleep_HeadG = child2;
+					Sleep_HeadG = child;
 					break;
 
 				case "MG":
-					Sleep_MaskG = child2;
+					Sleep_MaskG = child;
 					break;
 
 				case "EG":
-					Sleep_EyesG = child2;
+					Sleep_EyesG = child;
 					break;
 
 				case "FA":
-					Sleep_FrontArm = child2;
+					Sleep_FrontArm = child;
 					break;
 
 				case "BA":
-					Sleep_BackArm = child2;
+					Sleep_BackArm = child;
 					break;
 
 				case "T":
-					Sleep_Top = child2;
+					Sleep_Top = child;
 					break;
 
 				case "P":
-					Sleep_Pant = child2;
+					Sleep_Pant = child;
 					break;
 
 				case "S":
-					Sleep_Shoes = child2;
+					Sleep_Shoes = child;
 					break;
 			}
 		}
@@ -417,22 +417,22 @@ public class ISO_Character : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
 	}
 
 	/// <summary>
-	/// Puts the object just 0.01 in front of the Sleep pose in Z and keeps its old position in temp
-	/// for SetOffChar.
+	/// Puts the object just 0.01 in front of the Sleep pose in Z and keeps its old position in
+	/// currcharpos for SetOffChar.
 	/// </summary>
 	public void SetOnChar(GameObject a) {
 		sleeping = true;
 		currchar = a;
-		temp = a.transform.position;
+		currcharpos = a.transform.position;
 		a.transform.position = new Vector3(a.transform.position.x, a.transform.position.y, Sleep.transform.position.z - 0.01f);
 	}
 
 	/// <summary>
-	/// temp holds only the last SetOnChar position, so each SetOnChar must be matched by one
+	/// currcharpos holds only the last SetOnChar position, so each SetOnChar must be matched by one
 	/// SetOffChar before the next.
 	/// </summary>
 	public void SetOffChar(GameObject a) {
-		a.transform.position = temp;
+		a.transform.position = currcharpos;
 	}
 
 	/// <summary>
@@ -469,13 +469,13 @@ public class ISO_Character : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
 		GetComponent<AudioSource>().Play();
 		for (int i = 0; i < cloth.transform.childCount; ++i)
 		{
-			GameObject child3 = cloth.transform.GetChild(i).gameObject;
+			GameObject child = cloth.transform.GetChild(i).gameObject;
 
-			switch (child3.name)
+			switch (child.name)
 			{
 				case "Top":
-					Stand_Top.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
-					Sit_Top.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
+					Stand_Top.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
+					Sit_Top.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
 
 					// The worn piece is shown again at the character's position before the slot is
 					// taken, then eased to the feet.
@@ -487,7 +487,7 @@ public class ISO_Character : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
 					break;
 
 				case "TopSleep":
-					Sleep_Top.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
+					Sleep_Top.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
 					break;
 
 				case "FrontArm":
@@ -495,49 +495,49 @@ public class ISO_Character : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
 					// stored so releasing can restore it.
 					if (!isHoldF)
 					{
-						Stand_FrontArm.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
-						Sit_FrontArm.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
+						Stand_FrontArm.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
+						Sit_FrontArm.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
 					}
-					ArmFront = child3.GetComponent<SpriteRenderer>().sprite;
+					ArmFront = child.GetComponent<SpriteRenderer>().sprite;
 					break;
 
 				case "FrontArmHold":
 					if (isHoldF)
 					{
-						Stand_FrontArm.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
-						Sit_FrontArm.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
+						Stand_FrontArm.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
+						Sit_FrontArm.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
 					}
-					ArmFrontHold = child3.GetComponent<SpriteRenderer>().sprite;
+					ArmFrontHold = child.GetComponent<SpriteRenderer>().sprite;
 					break;
 
 				case "BackArm":
 					if (!isHoldB)
 					{
-						Stand_BackArm.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
-						Sit_BackArm.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
+						Stand_BackArm.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
+						Sit_BackArm.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
 					}
-					ArmBack = child3.GetComponent<SpriteRenderer>().sprite;
+					ArmBack = child.GetComponent<SpriteRenderer>().sprite;
 					break;
 
 				case "BackArmHold":
 					if (isHoldB)
 					{
-						Stand_BackArm.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
-						Sit_BackArm.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
+						Stand_BackArm.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
+						Sit_BackArm.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
 					}
-					ArmBackHold = child3.GetComponent<SpriteRenderer>().sprite;
+					ArmBackHold = child.GetComponent<SpriteRenderer>().sprite;
 					break;
 
 				case "FrontArmSleep":
-					Sleep_FrontArm.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
+					Sleep_FrontArm.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
 					break;
 
 				case "BackArmSleep":
-					Sleep_BackArm.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
+					Sleep_BackArm.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
 					break;
 
 				case "PStand":
-					Stand_Pant.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
+					Stand_Pant.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
 					currpant.SetActive(true);
 					currpant.transform.position = transform.position;
 					StartCoroutine(droptofeet(currpant));
@@ -546,20 +546,20 @@ public class ISO_Character : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
 					break;
 
 				case "PSit":
-					Sit_Pant.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
+					Sit_Pant.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
 					break;
 
 				case "PSleep":
-					Sleep_Pant.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
+					Sleep_Pant.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
 					break;
 
 				case "HeadStand":
-					Stand_HeadG.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
+					Stand_HeadG.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
 					// The accessory collider is turned on only while a sprite is shown; the Null
 					// cases turn it off again.
 					Stand_HeadG.GetComponent<BoxCollider2D>().enabled = true;
 
-					Sit_HeadG.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
+					Sit_HeadG.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
 					Sit_HeadG.GetComponent<BoxCollider2D>().enabled = true;
 
 					currheadg.SetActive(true);
@@ -571,15 +571,15 @@ public class ISO_Character : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
 					break;
 
 				case "HeadSleep":
-					Sleep_HeadG.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
+					Sleep_HeadG.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
 					Sleep_HeadG.GetComponent<BoxCollider2D>().enabled = true;
 					break;
 
 
 				case "EyeStand":
-					Stand_EyesG.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
+					Stand_EyesG.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
 					Stand_EyesG.GetComponent<BoxCollider2D>().enabled = true;
-					Sit_EyesG.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
+					Sit_EyesG.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
 					Sit_EyesG.GetComponent<BoxCollider2D>().enabled = true;
 
 					curreyeg.SetActive(true);
@@ -590,15 +590,15 @@ public class ISO_Character : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
 					break;
 
 				case "EyeSleep":
-					Sleep_EyesG.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
+					Sleep_EyesG.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
 					Sleep_EyesG.GetComponent<BoxCollider2D>().enabled = true;
 					break;
 
 
 				case "MaskStand":
-					Stand_MaskG.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
+					Stand_MaskG.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
 					Stand_MaskG.GetComponent<BoxCollider2D>().enabled = true;
-					Sit_MaskG.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
+					Sit_MaskG.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
 					Sit_MaskG.GetComponent<BoxCollider2D>().enabled = true;
 
 					currmaskg.SetActive(true);
@@ -609,7 +609,7 @@ public class ISO_Character : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
 					break;
 
 				case "MaskSleep":
-					Sleep_MaskG.GetComponent<SpriteRenderer>().sprite = child3.GetComponent<SpriteRenderer>().sprite;
+					Sleep_MaskG.GetComponent<SpriteRenderer>().sprite = child.GetComponent<SpriteRenderer>().sprite;
 					Sleep_MaskG.GetComponent<BoxCollider2D>().enabled = true;
 					break;
 

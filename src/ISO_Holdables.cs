@@ -377,13 +377,13 @@ public class ISO_Holdables : MonoBehaviour,IPointerDownHandler, IPointerUpHandle
             }
 
             //touch offset plus
-            Vector3 worldPoint = new Vector3(dragPos.x,
+            Vector3 curScreenPoint = new Vector3(dragPos.x,
                 dragPos.y + touchoffset,
                 ZValue);
 
             //setz value
-            Vector3 setzvalue = new Vector3(Camera.main.ScreenToWorldPoint(worldPoint).x + offset.x,
-                Camera.main.ScreenToWorldPoint(worldPoint).y + offset.y,
+            Vector3 curPosition = new Vector3(Camera.main.ScreenToWorldPoint(curScreenPoint).x + offset.x,
+                Camera.main.ScreenToWorldPoint(curScreenPoint).y + offset.y,
                 ZValue);
 
             //getting previous pos
@@ -394,7 +394,7 @@ public class ISO_Holdables : MonoBehaviour,IPointerDownHandler, IPointerUpHandle
 
             // Eases 30% toward the target each frame rather than snapping, for a trailing feel.
             transform.position = Vector3.Lerp(transform.position,
-                                    setzvalue, 0.3f); //drag
+                                    curPosition, 0.3f); //drag
 
             //checking outside collider
             if (OutsideBoundary.GetComponent<PolygonCollider2D>().OverlapPoint

@@ -14,7 +14,7 @@ namespace BrivaRex.UI.RateUs
 		public Transform okButtonTransform;
 		public List<Button> stars;
 		public Sprite selectedStarImage, unSelectedStarImage;
-		int countStars;
+		int selectedStar;
 
 		private static NewRateUsDialog instance;
 		public static NewRateUsDialog Instance {
@@ -63,7 +63,7 @@ namespace BrivaRex.UI.RateUs
 		public void RateNow ()
 		{
 			DisableDialog ();
-			if(countStars > 1) {
+			if(selectedStar > 1) {
 				handler (true);
 			}
 			PluginManager.Instance.analytics.LogEvent ("Rate_Us", "feedback", "Rate Now");
@@ -104,12 +104,12 @@ namespace BrivaRex.UI.RateUs
 		{
 			foreach (var star in stars) {
 				star.onClick.AddListener (() => {
-					countStars = stars.IndexOf (star);
+					selectedStar = stars.IndexOf (star);
 					color.a = 1f;
 					okButton.enabled = true;
 					okButton.image.color = color;
 					for (int i = 0; i < stars.Count; i++) {
-						if (i <= countStars) {
+						if (i <= selectedStar) {
 							stars [i].image.sprite = selectedStarImage;
 						} else {
 							stars [i].image.sprite = unSelectedStarImage;
