@@ -25,7 +25,7 @@ public class Spawner : MonoBehaviour,  IPointerDownHandler, IPointerUpHandler
     private Vector2 initpos;
     public int count;
 
-    // 1 RSign digunakan untuk mengacak / randomize positif dan negatif menjadi 1 atau -1.  
+    // RSign digunakan untuk mengacak / randomize positif dan negatif menjadi 1 atau -1.  
     int RSign() {
         // 50/50 chance
         if (UnityEngine.Random.Range(0, 2) == 0) {
@@ -36,7 +36,7 @@ public class Spawner : MonoBehaviour,  IPointerDownHandler, IPointerUpHandler
     return 1;
 }
 
-// 2 poptofloor digunakan ketika menggunakan Orientation PopOut dan akan di jalankan di function spawnItem
+// poptofloor digunakan ketika menggunakan Orientation PopOut dan akan di jalankan di function spawnItem
 IEnumerator poptofloor(GameObject dropthis) {
     // mengatur timer awal
     float y = 0;
@@ -59,7 +59,7 @@ IEnumerator poptofloor(GameObject dropthis) {
     } while (y < 1);
 }
 
-// 3 droptofloorrand digunakan ketika menggunakan Orientation FallDownRandom dan akan di jalankan di function spawnItem
+// droptofloorrand digunakan ketika menggunakan Orientation FallDownRandom dan akan di jalankan di function spawnItem
 IEnumerator droptofloorrand(GameObject dropthis) {
     // mengatur timer awal
     float y = 0;
@@ -78,7 +78,7 @@ IEnumerator droptofloorrand(GameObject dropthis) {
     } while (y < 1);
 }
 
-// 4 droptofloordir digunakan ketika menggunakan Orientation FallDownStraight dan akan di jalankan di function spawnItem
+// droptofloordir digunakan ketika menggunakan Orientation FallDownStraight dan akan di jalankan di function spawnItem
 IEnumerator droptofloordir(GameObject dropthis) {
     // mengatur timer awal
     float y = 0;
@@ -95,7 +95,7 @@ IEnumerator droptofloordir(GameObject dropthis) {
     } while (y < 1);
 }
 
-// 5 function untuk mengatur posisi dropthis
+// function untuk mengatur posisi dropthis
 void spawnItem()
 {
     // if jumlah spawn item lebih kecil dari count maksimal
