@@ -24,7 +24,7 @@ public class DragDropFood : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
     public  Vector3             screenPoint;
     public  Vector3             dragPos;
     public  Vector3             offset;
-    private bool                firstfor;
+    private bool                isTaken;
     private bool                isHeld;
 
     private int                 pointID         = -999;
@@ -182,7 +182,7 @@ public class DragDropFood : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
                 if (hits[i].collider.gameObject.tag == "moutheat") {
                     if (canEat) {
                         isfallok = false;
-                        firstfor = true;
+                        isTaken = true;
                         // The spawner count is lowered so it can replace the item; the item is
                         // hidden at once but destroyed only after the animation.
                         GetComponent<WhoAmI>().SpawnParent.GetComponent<Spawner>().count--;
@@ -203,7 +203,7 @@ public class DragDropFood : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
                         Stub.LogEvent("Item_Trashed", new[] { "Item_Name", gameObject.name, "Dustbin_Name", hits[i].collider.gameObject.name });
 
                         isfallok = false;
-                        firstfor = true;
+                        isTaken = true;
 
                         GetComponent<WhoAmI>().SpawnParent.GetComponent<Spawner>().count--;
                         trashinganim = hits[i].collider.gameObject.transform.GetChild(0).gameObject;
@@ -218,8 +218,8 @@ public class DragDropFood : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
                 }
                 else if (hits[i].collider.gameObject.tag == "dispenser") {
                     isfallok = false;
-                    firstfor = true;
-                    // The dispenser takes over the item; firstfor skips the hand check below for
+                    isTaken = true;
+                    // The dispenser takes over the item; isTaken skips the hand check below for
                     // this drop.
                     hits[i].collider.gameObject.GetComponent<DispenseFluid>().PlaceInMe(gameObject);
                 }
@@ -232,7 +232,7 @@ public class DragDropFood : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
             Collider2D col = GetComponent<Collider2D>();
             int amt = col.OverlapCollider(cf, hit2);
 
-            if (!firstfor) {
+            if (!isTaken) {
                 for (int q = 0; q < amt; q++) {
                     if (hit2[q].gameObject.tag == "fronthold") {
                         isfallok = false;
@@ -271,7 +271,7 @@ public class DragDropFood : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
             }
             else{
                 // Reset here so the next release checks hands again.
-                firstfor = false;
+                isTaken = false;
             }
 
             for (int i = 0; i < hits.Length; i++) {

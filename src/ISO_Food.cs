@@ -36,7 +36,7 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
     public Vector3 dragPos;
     [HideInInspector]
     public Vector3 offset;
-    private bool firstfor;
+    private bool isTaken;
     private bool isHeld;
     [HideInInspector]
     public bool istouchingset;
@@ -210,10 +210,10 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
                     if (canEat)
                     {
                         // Eating, trashing and dispensing clear isfallok so a wall under the item
-                        // does not start a fall. Setting firstfor skips the hand-hold check below.
+                        // does not start a fall. Setting isTaken skips the hand-hold check below.
                         isfallok = false;
 
-                        firstfor = true;
+                        isTaken = true;
 
                         
                         
@@ -239,7 +239,7 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 
                         isfallok = false;
 
-                        firstfor = true;
+                        isTaken = true;
 
 
 
@@ -258,7 +258,7 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
                 {
                     isfallok = false;
 
-                    firstfor = true;
+                    isTaken = true;
 
                     hit[i].collider.gameObject.GetComponent<DispenseFluid>().PlaceInMe(this.gameObject);
                 }
@@ -269,10 +269,10 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
             cf.useTriggers = true;
             hit2 = new Collider2D[10];
             Collider2D unityCollider = this.GetComponent<Collider2D>();
-            int filtered = unityCollider.OverlapCollider(cf, hit2);
-            if (!firstfor)
+            int numberOfHits = unityCollider.OverlapCollider(cf, hit2);
+            if (!isTaken)
             {
-                for (int i = 0; i < filtered; i++)
+                for (int i = 0; i < numberOfHits; i++)
                 {
                     if (hit2[i].gameObject.tag == "fronthold")
                     {
@@ -326,7 +326,7 @@ public class ISO_Food : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
                     }
                 }
             }
-            else { firstfor = false; }
+            else { isTaken = false; }
            
            
 
