@@ -495,45 +495,45 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 		{
 		    switch(t.transform.GetChild(i).gameObject.name)
 		    {
-		        case ("SittingPlace"):
+		        case "SittingPlace":
 		            Cat_Type = "SittingPlace";
 		            break;
-		        case ("SleepingPlace"):
+		        case "SleepingPlace":
 		            Cat_Type = "SleepingPlace";
 		            break;
-		        case ("Position"):
+		        case "Position":
 		            Cat_Position = t.transform.GetChild(i).gameObject;
 		            break;
-		        case ("Left"):
+		        case "Left":
 		            Cat_Direction = "Left";
 		            break;
-		        case ("Right"):
+		        case "Right":
 		            Cat_Direction = "Right";
 		            break;
-		        case ("Occupied"):
+		        case "Occupied":
 		            Cat_Occupied = t.transform.GetChild(i).gameObject;
 		            break;
-		        case ("Stool"):
+		        case "Stool":
 			        flurrys.Add("Type");
 			        flurrys.Add("Stool");
 		            break;
-		        case ("Couch"):
+		        case "Couch":
 			        flurrys.Add("Type");
 			        flurrys.Add("Couch");
 		            break;
-		        case ("Orange"):
+		        case "Orange":
 			        flurrys.Add("Type");
 			        flurrys.Add("Orange");
 		            break;
-		        case ("Wheel"):
+		        case "Wheel":
 			        flurrys.Add("Type");
 			        flurrys.Add("Wheel");
 		            break;
-		        case ("Office"):
+		        case "Office":
 			        flurrys.Add("Type");
 			        flurrys.Add("Office");
 		            break;
-		        case ("Bed"):
+		        case "Bed":
 			        flurrys.Add("Type");
 			        flurrys.Add("Bed");
 		            break;
@@ -599,7 +599,7 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 				            gotinteractor = true;
 				            switch (Cat_Direction)
 				            {
-				                case ("Left"):
+				                case "Left":
 				                    if(Cat_Type == "SittingPlace") {
 				                        Cat_Occupied.SetActive(true);
 				                        currchairbed = Cat_Occupied;
@@ -649,7 +649,7 @@ public class DragDrop : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
 				                    }
 				                    
 				                    break;
-				                case ("Right"):
+				                case "Right":
 				                    if(Cat_Type == "SittingPlace") {
 				                        Cat_Occupied.SetActive(true);
 				                        currchairbed = Cat_Occupied;
